@@ -1,0 +1,74 @@
+using UnityEngine;
+
+[System.Serializable]
+public class buffDisplay : MonoBehaviour
+{
+	public GameObject invuln;
+	public GameObject speed;
+	public Texture2D invulnIcon;
+	public Texture2D speedIcon;
+	/// <summary>
+	/// Fields are typed as object, so the bools and floats are boxed; OnGUI compares with
+	/// object.Equals, and slots are cast back to float.
+	/// </summary>
+	private object speedbuff;
+	private object invulnbuff;
+	private object slot1;
+	private object slot2;
+	
+	public void Start ()
+	{
+		// Slot positions are fixed at Start, so a later change of resolution does not move the
+		// icons.
+		slot1 = Screen.width * 0.5f - 370;
+		slot2 = Screen.width * 0.5f - 450;
+	}
+	
+	public void Update ()
+	{
+		bool fga = true;
+		if ((speed.GetComponent(typeof(speedBuffEffect)) as speedBuffEffect).buff == fga)
+		{
+			speedbuff = true;
+		}
+		else
+		{
+			speedbuff = false;
+		}
+		if (invuln.activeSelf == fga)
+		{
+			invulnbuff = true;
+		}
+		else
+		{
+			invulnbuff = false;
+		}
+	}
+	
+	public void OnGUI ()
+	{
+		bool fga = false;
+		bool fga2 = true;
+		// A single buff always takes slot1; when both are active, invuln takes slot1 and speed
+		// moves to slot2.
+		if (object.Equals(speedbuff, fga2) && object.Equals(invulnbuff, fga))
+		{
+			GUI.DrawTexture(new Rect((float) slot1, (float) (Screen.height - 90), (float) 64, (float) 64), speedIcon);
+		}
+		else
+		{
+			if (object.Equals(speedbuff, fga) && object.Equals(invulnbuff, fga2))
+			{
+				GUI.DrawTexture(new Rect((float) slot1, (float) (Screen.height - 90), (float) 64, (float) 64), invulnIcon);
+			}
+			else
+			{
+				if (object.Equals(speedbuff, fga2) && object.Equals(invulnbuff, fga2))
+				{
+					GUI.DrawTexture(new Rect((float) slot1, (float) (Screen.height - 90), (float) 64, (float) 64), invulnIcon);
+					GUI.DrawTexture(new Rect((float) slot2, (float) (Screen.height - 90), (float) 64, (float) 64), speedIcon);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,104 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Health value en may go above 100 while the shield is up; Update drains the excess one point per
+/// frame once the shield object is inactive.
+/// </summary>
+public class playerHealth : MonoBehaviour {
+	public int en = 100;
+	public Texture2D heart;
+	public GUIStyle style;
+	public GameObject diePrefab;
+	
+	public Camera tpsCamera;
+	public Camera fpsCamera;
+	public Camera deathCamera;
+	
+	public bool isDead = false;
+	public bool immortal = false;
+	
+	public GameObject cotton;
+	
+	//damage messages
+	private List<Container> msgList = new List<Container>();
+	
+	
+    void Start () {
+
+    }
+
+    void Update () {
+		if(!cotton.activeSelf && en > 100)
+			en--;
+    }
+	
+	/// <summary>
+	/// Started by name through BroadcastMessage; for 10 seconds (20 ticks of 0.5 s) it grants
+	/// immunity and heals one point per tick up to 100.
+	/// </summary>
+	IEnumerator cottonGuard(){
+		cotton.SetActive(true);
+		immortal = true;
+		int hot =0;
+		while(hot < 20){
+			if(en < 100)
+				en++;
+			yield return new WaitForSeconds(0.5f);
+			hot++;
+		}
+		// Immunity is kept after the shield ends if the stage-clear panel exists, so a finished
+		// stage cannot kill the player.
+		if(GameObject.Find ("/Canvas/Stage Clear") == null){
+			immortal = false;
+		}
+		cotton.SetActive(false);
+	}
+	
+	IEnumerator ApplyDamage(int damage){
+		if(!immortal){
+			en -= damage;
+			// Damage is stored negated and negated again when drawn, so the floating text shows
+			// the positive amount.
+			msgList.Insert(msgList.Count, new Container((int)-damage, 0));
+			if(en <= 0){
+				GameObject tempDie = (GameObject) Instantiate (diePrefab, transform.position, transform.rotation);
+			}
+		}
+		yield break;
+	}
+	
+	void OnGUI(){
+		if (!isDead){
+		GUI.Label(new Rect (Screen.width*0.5f -200, Screen.height - 100, 100, 100), en +"", style);
+		
+		
+		GUI.DrawTexture (new Rect (Screen.width*0.5f -300, Screen.height - 100, 75, 75), heart);
+		
+		
+		// Messages are read from the front; when the front one is over one second old it is
+		// removed, so the next entry moves to index 0.
+		int len = msgList.Count;
+		float dTime = Time.deltaTime;
+		for(int i = 0; i < len; i++){
+			Container c = msgList[0];
+			if(c._time > 1){
+				msgList.RemoveAt(0);
+			}
+
+			style.normal.textColor = Color.red;
+			Color fade = style.normal.textColor;
+			// Alpha starts at 1.5 and drops as the message ages, e.g. 0.5 s old gives 1.0.
+			fade.a = 1.5f - c._time;
+			style.normal.textColor = fade;
+			float moveUp = 50 * (c._time/1.5f);
+			GUI.Label (new Rect (Screen.width*0.5f - 200, Screen.height - 130 - moveUp, 100, 100), "" + -c._dmg, style);
+			c._time += dTime;
+			
+		}
+		
+		style.normal.textColor = Color.white;
+		}
+	}
+}
