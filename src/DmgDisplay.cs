@@ -18,6 +18,11 @@ public class Container {
 		_type = type;
 		_target = target;
 	}
+
+	public Container(int dmg, float time){
+		_dmg = dmg;
+		_time = time;
+	}
 }
 
 public class DDisplay : MonoBehaviour {

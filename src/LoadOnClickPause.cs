@@ -101,6 +101,17 @@ public partial class LoadOnClickPause : MonoBehaviour
         else
             Application.LoadLevel(Application.loadedLevel + 1); 
     }
+    /// <summary>
+    /// Toggles the pause: the menu and cursor show and time stands still, and the next call
+    /// resumes.
+    /// </summary>
+    public void Pause()
+    {
+        pauseGame = !pauseGame;
+        pauseUI.SetActive(pauseGame);
+        Time.timeScale = pauseGame ? 0 : 1;
+        Screen.showCursor = pauseGame;
+    }
     public void QuitGame()
     {
     	Application.Quit();

@@ -46,6 +46,16 @@ public partial class payloadHealth : MonoBehaviour {
         }
     }
 
+    /// <summary>
+    /// The truck blows up in place and leaves deadTruck behind.
+    /// </summary>
+    public void explosion() {
+        Instantiate(explosionPrefab, transform.position, transform.rotation);
+        AudioSource.PlayClipAtPoint(sound, transform.position);
+        Instantiate(deadTruck, transform.position, transform.rotation);
+        Destroy(gameObject);
+    }
+
     public void OnGUI() {  
 		GUI.Label(new Rect(Screen.width*0.5f+400, Screen.height-100, 100, 100), "" + payLoadHealth, style);
 		GUI.DrawTexture(new Rect(Screen.width*0.5f+310, Screen.height-110, 80, 80), truck);

@@ -39,10 +39,12 @@ public class spawnNormal : MonoBehaviour
         if (!(d >= (System.Single)60) && !(d <= (System.Single)40))
         {
             enemyManager.SendMessage("AddNormalSP", gameObject);
+            spawning = true;
         }
         else if (spawning)
         {
             enemyManager.SendMessage("RemoveNormalSP", gameObject);
+            spawning = false;
         }
     }
 	

@@ -7,10 +7,10 @@ public class switchCTF : MonoBehaviour {
 	public GameObject fpsArrow;
 	
 	/// <summary>
-	/// Starts true, so the first Update switches to the third-person camera despite Start enabling
-	/// first person.
+	/// Starts false, keeping the first-person camera that Start enables, as the displays' own
+	/// toggles assume.
 	/// </summary>
-	private bool camSwitch = true;
+	private bool camSwitch = false;
 	
 	// Use this for initialization
 	void Start () {

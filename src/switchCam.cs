@@ -18,11 +18,11 @@ public class switchCam : MonoBehaviour {
 
 
 	/// <summary>
-	/// camSwitch starts true, so the first Update turns the third-person camera on even though
-	/// Start enables first person.
+	/// camSwitch starts false, keeping the first-person camera that Start enables, as the
+	/// displays' own toggles assume.
 	/// </summary>
 	public switchCam(){
-		camSwitch = true;
+		camSwitch = false;
 	}
 
 	// Use this for initialization
