@@ -1,0 +1,158 @@
+// The example: the host's part of the game. It builds a level, then reads commands from standard
+// input, one a line, feeding the input as a player would and running the frames.
+//   dotnet run --project example -- [level] [spawn mode]
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		if (args.Length > 1)
+			Levels.SpawnMode = (SpawnType)Enum.Parse(typeof(SpawnType), args[1], true);
+		Levels.Start(args.Length > 0 ? int.Parse(args[0]) : 0);
+		string line;
+		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+			Session.Do(line);
+		return 0;
+	}
+}
+
+public static class Session
+{
+	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+	static void Frames(float seconds)
+	{
+		for (int i = (int)Math.Round(seconds / Engine.FixedStep); i > 0 && !Engine.QuitRequested; i--)
+			Engine.Frame();
+	}
+
+	static GameObject Find(string path)
+	{
+		GameObject g = GameObject.Find(path);
+		if (g == null)
+			Console.WriteLine("no object " + path);
+		return g;
+	}
+
+	// Runs one command: wait, key, hold, click, axis, mousedown, button, move, look, show, inspect.
+	public static void Do(string line)
+	{
+		List<string> w = new List<string>();
+		foreach (Match m in Regex.Matches(line, "\"([^\"]*)\"|(\\S+)"))
+			w.Add(m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value);
+		if (w.Count == 0 || w[0].StartsWith("#"))
+			return;
+		string rest = string.Join(" ", w.GetRange(1, w.Count - 1));
+		int n = w.Count;
+		GameObject g;
+		switch (w[0])
+		{
+			case "wait":
+				Frames(Number(w[1]));
+				break;
+			case "key":
+			case "hold":
+				Input.PressKey(w[1]);
+				if (w[0] == "key")
+					Engine.Frame();
+				else
+					Frames(Number(w[2]));
+				Input.ReleaseKey(w[1]);
+				break;
+			case "click":
+				Input.ClickMouse(int.Parse(w[1]));
+				Engine.Frame();
+				break;
+			case "axis":
+				Input.SetAxis(string.Join(" ", w.GetRange(1, n - 2)), Number(w[n - 1]));
+				break;
+			case "mousedown":
+				if ((g = Find(rest)) != null)
+					Engine.Click(g);
+				Engine.Frame();
+				break;
+			case "button":
+				if ((g = Find(w[1])) != null)
+				{
+					if (n > 3)
+						g.SendMessage(w[2], int.Parse(w[3]));
+					else
+						g.SendMessage(w[2]);
+				}
+				Engine.Frame();
+				break;
+			case "move":
+			case "look":
+				if ((g = Find(string.Join(" ", w.GetRange(1, n - 4)))) == null)
+					break;
+				Vector3 v = new Vector3(Number(w[n - 3]), Number(w[n - 2]), Number(w[n - 1]));
+				if (w[0] == "move")
+					g.transform.position = v;
+				else
+					g.transform.LookAt(v);
+				break;
+			case "show":
+				foreach (GUIDraw d in GUI.Drawn)
+					Console.WriteLine(d);
+				GameObject canvas = GameObject.Find("/Canvas");
+				if (canvas != null)
+					Panels(canvas.transform, "");
+				break;
+			case "inspect":
+				if ((g = Find(rest)) != null)
+					Inspect(g);
+				break;
+			default:
+				Console.WriteLine("unknown command: " + w[0]);
+				break;
+		}
+	}
+
+	// The canvas's own panels, which the engine draws apart from OnGUI.
+	static void Panels(Transform t, string path)
+	{
+		foreach (Transform c in ChildrenOf(t))
+			if (c.gameObject.activeSelf)
+			{
+				Console.WriteLine("panel " + path + c.name);
+				Panels(c, path + c.name + "/");
+			}
+	}
+
+	static IEnumerable<Transform> ChildrenOf(Transform t)
+	{
+		for (int i = 0; i < t.childCount; i++)
+			yield return t.GetChild(i);
+	}
+
+	static void Inspect(GameObject g)
+	{
+		Console.WriteLine(g.name + " at " + g.transform.position + " facing " + g.transform.eulerAngles);
+		foreach (MonoBehaviour b in g.GetComponents<MonoBehaviour>())
+		{
+			Console.WriteLine("  " + b.GetType().Name + (b.enabled ? "" : " (disabled)"));
+			foreach (FieldInfo f in b.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+				Console.WriteLine("    " + f.Name + " = " + Show(f.GetValue(b)));
+		}
+	}
+
+	static string Show(object v)
+	{
+		if (v is UnityEngine.Object)
+			return (UnityEngine.Object)v ? ((UnityEngine.Object)v).name : "null";
+		if (v is Array)
+		{
+			List<string> items = new List<string>();
+			foreach (object o in (Array)v)
+				items.Add(Show(o));
+			return "[" + string.Join(", ", items) + "]";
+		}
+		return v == null ? "null" : v.ToString();
+	}
+}
