@@ -25,6 +25,12 @@ public static class Game
 
 	public static T Get<T>(string path) where T : Component { return GameObject.Find(path).GetComponent<T>(); }
 
+	// The arm's launcher for an ammo name, active or not.
+	public static GameObject Launcher(string name)
+	{
+		return GameObject.Find("/First Person Controller/Arm").transform.FindChild(name).gameObject;
+	}
+
 	public static bool Shows(string text) { return GUI.Drawn.Any(d => d.Text == text); }
 
 	public static GUIDraw Drawn(string text) { return GUI.Drawn.First(d => d.Text == text); }

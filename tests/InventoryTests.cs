@@ -22,3 +22,67 @@ public class InventoryTests
 		Assert.False(Game.Shows("Reload Spinner"));
 	}
 }
+
+public class PickupTests
+{
+	static string[] Slots() { return (string[])Game.Private(Game.Get<Inventory>("/First Person Controller/Inventory"), "inventory"); }
+
+	[Fact]
+	public void PickUpTheNearestSelectItAndStackTheNextOne()
+	{
+		Game.Play(1, "move \"/First Person Controller\" 0 1 6", "wait 0.1");
+		Assert.True(Game.Get<Halo>("/frog").enabled);
+		Game.Do("key e", "wait 0.1");
+		Assert.Equal(new[] { "frog", "null", "null", "stone" }, Slots());
+		Assert.True(Game.Shows("5"));
+		Assert.Null(GameObject.Find("/frog"));
+		Game.Do("key 1", "wait 0.1");
+		Assert.True(Game.Launcher("frog").activeSelf);
+		Assert.False(Game.Launcher("stone").activeSelf);
+		Assert.Equal(482 - 5, Game.Drawn("select").Rect.x);
+		Game.Do("axis Mouse ScrollWheel -0.1", "wait 0.02", "axis Mouse ScrollWheel 0", "wait 0.02");
+		Assert.Equal(557 - 5, Game.Drawn("select").Rect.x);
+		Game.Do("axis Mouse ScrollWheel 0.25", "wait 0.02", "axis Mouse ScrollWheel 0", "wait 0.02");
+		Assert.Equal(707 - 5, Game.Drawn("select").Rect.x);
+		Game.Do("wait 10", "key e", "wait 0.1");
+		Assert.Equal(new[] { "frog", "null", "null", "stone" }, Slots());
+		Assert.True(Game.Shows("10"));
+	}
+
+	[Fact]
+	public void AFullInventoryLeavesTheAnimalWhereItIs()
+	{
+		Game.Play(1);
+		foreach (string at in new[] { "0 1 6", "3.5 1 4.85", "5.7 1 1.85", "5.7 1 -1.85" })
+			Game.Do("move \"/First Person Controller\" " + at, "wait 0.1", "key e");
+		Assert.Equal(new[] { "frog", "cow", "dog", "stone" }, Slots());
+		Assert.NotNull(GameObject.Find("/rat"));
+	}
+}
+
+public class AnimalTests
+{
+	[Fact]
+	public void AnimalsStartAtTheirPointsAndAPickupReturnsAfterSpawnTime()
+	{
+		Game.Play(1, "wait 0.1");
+		Assert.Equal(new Vector3(0, 0, 8), GameObject.Find("/frog").transform.position);
+		Assert.Equal(10, GameObject.FindGameObjectsWithTag("ammo").Length);
+		Game.Do("move \"/First Person Controller\" 0 1 6", "wait 0.1", "key e", "wait 9.5");
+		Assert.Null(GameObject.Find("/frog"));
+		Game.Do("wait 0.6");
+		Assert.Equal(new Vector3(0, 0, 8), GameObject.Find("/frog").transform.position);
+	}
+
+	[Fact]
+	public void SurvivalCountsPickupsUntilRespawnAnimals()
+	{
+		Game.Play(3, "move \"/First Person Controller\" 0 1 6", "wait 0.1", "key e", "wait 11");
+		AnimalManager animals = Game.Get<AnimalManager>("/AnimalManager");
+		Assert.Equal(1, animals.frogCount);
+		Assert.Null(GameObject.Find("/frog"));
+		Game.Do("button /AnimalManager RespawnAnimals");
+		Assert.Equal(0, animals.frogCount);
+		Assert.Equal(new Vector3(0, 0, 8), GameObject.Find("/frog").transform.position);
+	}
+}
