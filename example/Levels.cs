@@ -45,6 +45,7 @@ public static class Levels
 		if (parent != null)
 			g.transform.parent = parent.transform;
 		g.transform.localPosition = new Vector3(x, y, z);
+		g.transform.localRotation = Quaternion.identity;
 		return g;
 	}
 
