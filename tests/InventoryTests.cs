@@ -32,7 +32,9 @@ public class PickupTests
 	{
 		Game.Play(1, "move \"/First Person Controller\" 0 1 6", "wait 0.1");
 		Assert.True(Game.Get<Halo>("/frog").enabled);
-		Game.Do("key e", "wait 0.1");
+		Game.Do("move \"/First Person Controller\" 0 1 0", "wait 0.1");
+		Assert.False(Game.Get<Halo>("/frog").enabled);
+		Game.Do("move \"/First Person Controller\" 0 1 6", "wait 0.1", "key e", "wait 0.1");
 		Assert.Equal(new[] { "frog", "null", "null", "stone" }, Slots());
 		Assert.True(Game.Shows("5"));
 		Assert.Null(GameObject.Find("/frog"));
