@@ -104,7 +104,7 @@ public static class Levels
 		LoadOnClickPause menu = canvas.AddComponent<LoadOnClickPause>();
 		menu.loadingImage = Hidden("Loading", canvas);
 		menu.pauseUI = Hidden("Pause Menu", canvas);
-		canvas.AddComponent<AudioSource>().clip = Clip("Boss Theme");
+		canvas.AddComponent<AudioSource>();
 		IntroSelector intro = canvas.AddComponent<IntroSelector>();
 		intro.panel = Obj("Intro", canvas);
 		intro.stage1 = Hidden("Stage 1", intro.panel);

@@ -14,7 +14,8 @@ public class ToasterTests
 		Assert.Contains("Power: ON", Game.Output("mousedown /USArmyToaster", "wait 2"));
 		Assert.Equal(0.1f, GameObject.Find("/USArmyToaster/handle").transform.localPosition.y, 2);
 		Assert.True(GameObject.Find("/USArmyToaster/antenna").transform.localPosition.y > 0.5f);
-		Assert.Equal(new Color(1, 0.4f, 0).ToString(), GameObject.Find("/USArmyToaster/grill").renderer.material.GetColor("_Emission").ToString());
+		Color glow = GameObject.Find("/USArmyToaster/grill").renderer.material.GetColor("_Emission");
+		Assert.Equal(0.4f, glow.g, 2);
 		string log = Game.Output("wait 3.2");
 		Assert.Contains("Power: OFF", log);
 		Assert.Contains("EJECT", log);

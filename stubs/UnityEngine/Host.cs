@@ -22,7 +22,7 @@ namespace UnityEngine
 		public static void Quit() { Engine.QuitRequested = true; }
 	}
 
-	public enum KeyCode { B, E, R, S, W, Escape }
+	public enum KeyCode { B, S, W, Escape }
 
 	public static class Input
 	{

@@ -54,7 +54,6 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public float volume = 1;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
@@ -107,7 +106,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		private Material own;
 		// Each renderer has a material of its own, as the engine's material property gives.
 		public Material material { get { return own ?? (own = new Material()); } set { own = value; } }
@@ -149,7 +147,6 @@ namespace UnityEngine
 			going = true;
 			return true;
 		}
-		public void Stop() { stopped = true; }
 		public void Stop(bool stopUpdates) { stopped = true; }
 		public void Resume() { stopped = false; }
 

@@ -107,7 +107,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
 		public Collider collider;
 		// The body's transform when the collider has one, else the collider's.
 		public Transform transform;
@@ -220,7 +219,6 @@ namespace UnityEngine
 					continue;
 				best = t;
 				hitInfo.collider = c;
-				hitInfo.distance = t;
 				hitInfo.point = origin + d * t;
 				Rigidbody r = c.attachedRigidbody;
 				hitInfo.transform = r != null ? r.transform : c.transform;
