@@ -60,6 +60,7 @@ public class WeaponTests
 	{
 		Holding(3.53f, 4.85f);
 		Assert.NotNull(GameObject.Find("LandingZone(Clone)"));
+		Assert.Equal(true, changeCamera.projectileCrossHair);
 		Enemy a = Enemies.Spawn(false, 3.53f, 11).GetComponent<Enemy>();
 		Enemy b = Enemies.Spawn(false, 5, 12).GetComponent<Enemy>();
 		Game.Do("click 0", "wait 0.5");
