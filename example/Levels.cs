@@ -135,7 +135,7 @@ public static class Levels
 		manager.maxEnemyCount = 6;
 		manager.survivalPlayerCheck = check;
 		AnimalManager animals = AnimalSpawns(manager);
-		GameObject player = Player(level, manager, animals);
+		GameObject player = Player(manager, animals);
 		Camera fps = GameObject.Find("/First Person Controller/Main Camera").camera;
 		Camera tps = GameObject.Find("/First Person Controller/Third Person Camera").camera;
 
@@ -167,7 +167,7 @@ public static class Levels
 
 		GameObject target = GameObject.Find("/co_Farmhouse");
 		if (level == 2)
-			target = CaptureTheFlag(player);
+			target = CaptureTheFlag();
 		if (level == 3)
 			target = Boss(canvas, player, animals, check);
 		Arrows(level, player, fps, tps, target);
@@ -199,7 +199,7 @@ public static class Levels
 		return animals;
 	}
 
-	static GameObject Player(int level, EnemyManager manager, AnimalManager animals)
+	static GameObject Player(EnemyManager manager, AnimalManager animals)
 	{
 		GameObject player = Obj("First Person Controller", null, 0, 1, 0);
 		player.tag = "Player";
@@ -470,7 +470,7 @@ public static class Levels
 		return payload;
 	}
 
-	static GameObject CaptureTheFlag(GameObject player)
+	static GameObject CaptureTheFlag()
 	{
 		GameObject flag = Obj("Detonator", null, 0, 1, 40);
 		flag.tag = "Detonator";

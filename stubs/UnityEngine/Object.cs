@@ -124,24 +124,24 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 
-		public void SendMessage(string methodName) { Engine.Send(this, methodName, null, false, true); }
-		public void SendMessage(string methodName, object value) { Engine.Send(this, methodName, value, true, true); }
+		public void SendMessage(string methodName) { Engine.Send(this, methodName, null, true); }
+		public void SendMessage(string methodName, object value) { Engine.Send(this, methodName, value, true); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
-			Engine.Send(this, methodName, value, true, options == SendMessageOptions.RequireReceiver);
+			Engine.Send(this, methodName, value, options == SendMessageOptions.RequireReceiver);
 		}
-		public void BroadcastMessage(string methodName) { Broadcast(methodName, null, false, true); }
-		public void BroadcastMessage(string methodName, object value) { Broadcast(methodName, value, true, true); }
+		public void BroadcastMessage(string methodName) { Broadcast(methodName, null, true); }
+		public void BroadcastMessage(string methodName, object value) { Broadcast(methodName, value, true); }
 		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
 		{
-			Broadcast(methodName, value, true, options == SendMessageOptions.RequireReceiver);
+			Broadcast(methodName, value, options == SendMessageOptions.RequireReceiver);
 		}
-		void Broadcast(string methodName, object value, bool hasValue, bool require)
+		void Broadcast(string methodName, object value, bool require)
 		{
 			int n = 0;
 			foreach (GameObject g in Engine.Tree(this))
 				if (g.activeInHierarchy)
-					n += Engine.Send(g, methodName, value, hasValue, false);
+					n += Engine.Send(g, methodName, value, false);
 			if (n == 0 && require)
 				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 		}

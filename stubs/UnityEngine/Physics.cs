@@ -173,8 +173,8 @@ namespace UnityEngine
 							Both(a, b, "OnTriggerEnter");
 						else
 						{
-							Engine.Send(a.gameObject, "OnCollisionEnter", Hit(a, b), true, false);
-							Engine.Send(b.gameObject, "OnCollisionEnter", Hit(b, a), true, false);
+							Engine.Send(a.gameObject, "OnCollisionEnter", Hit(a, b), false);
+							Engine.Send(b.gameObject, "OnCollisionEnter", Hit(b, a), false);
 						}
 					}
 					else if (trigger)
@@ -189,9 +189,9 @@ namespace UnityEngine
 
 		static void Both(Collider a, Collider b, string message)
 		{
-			Engine.Send(a.gameObject, message, b, true, false);
+			Engine.Send(a.gameObject, message, b, false);
 			if (!b.destroyed)
-				Engine.Send(b.gameObject, message, a, true, false);
+				Engine.Send(b.gameObject, message, a, false);
 		}
 
 		static Collision Hit(Collider self, Collider other)
