@@ -60,7 +60,7 @@ public class Missle : MonoBehaviour
 				notDoneRotating = true;
 			}
 			if (notDoneRotating){
-				Vector3 origin = this.transform.position;
+				origin = this.transform.position;
 				Vector3 forwardAxis = this.transform.TransformDirection(Vector3.forward);
 				Vector3 dirToTarget = target.transform.position - origin;
 				float angle = Vector3.Angle(forwardAxis, dirToTarget);

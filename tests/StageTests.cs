@@ -119,6 +119,8 @@ public class BossTests
 		Assert.Equal(3, GameObject.FindGameObjectsWithTag("Untagged").Count(g => g.name == "Missile(Clone)"));
 		Game.Do("wait 4");
 		Assert.Equal(70, player.en);
+		// The last hit's arrow points ahead, where the missile came from.
+		Assert.InRange(Game.Drawn("Impact Arrow").Angle, -135, 45);
 		Assert.Null(GameObject.Find("Missile(Clone)"));
 		Game.Do("wait 1");
 		Assert.False((bool)Field("isMissile"));
