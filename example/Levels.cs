@@ -344,6 +344,8 @@ public static class Levels
 		Rigidbody shot = Shot(name);
 		Explosion boom = shot.gameObject.AddComponent<Explosion>();
 		boom.radius = 5;
+		// Enough to push a body of mass 100 a few metres.
+		boom.power = 50000;
 		boom.TheDamage = 40;
 		boom.explosionPrefab = Thing("Explosion", true);
 		return shot;

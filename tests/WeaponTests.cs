@@ -63,15 +63,22 @@ public class WeaponTests
 		Assert.Equal(true, changeCamera.projectileCrossHair);
 		Enemy a = Enemies.Spawn(false, 3.53f, 11).GetComponent<Enemy>();
 		Enemy b = Enemies.Spawn(false, 5, 12).GetComponent<Enemy>();
+		// b stands still, so that only the blast moves it.
+		((Behaviour)b.GetComponentInChildren(typeof(RAIN.Core.AIRig))).enabled = false;
+		Vector3 was = b.transform.position;
 		Game.Do("click 0", "wait 0.5");
 		float angle = Game.Get<projectileLight>("/First Person Controller/Arm/cow").angle;
 		Assert.InRange(angle, 1, 45);
 		Assert.Equal(60, a.health);
 		Assert.Equal(60, b.health);
-		Assert.NotEqual(Vector3.zero, b.rigidbody.velocity);
+		Game.Do("wait 1");
+		Assert.True(Vector3.Distance(was, b.transform.position) >= 1);
 		Assert.NotNull(GameObject.Find("Explosion(Clone)"));
 		Assert.Equal(200, Game.Get<payloadHealth>("/Payload").payLoadHealth);
 	}
+
+	// The ammo left in the selected first slot.
+	static int Ammo() { return ((int[])Game.Private(Game.Get<Inventory>("/First Person Controller/Inventory"), "ammoAmount"))[0]; }
 
 	[Fact]
 	public void BullKnocksAnEnemyIntoTheNextAndSpeedsThePlayerUpForTenSeconds()
