@@ -306,14 +306,11 @@ public static class Levels
 		cow.theBullet = Blast("Cow");
 		ammo.ammo[7].AddComponent<AudioSource>();
 		ammo.ammo[7].AddComponent<projectileLight>().projectileCrossHair = Thing("LandingZone");
-		foreach (int i in new[] { 6, 8 })
-		{
-			prefabStone charge = ammo.ammo[i].AddComponent<prefabStone>();
-			charge.inventory = inv;
-			charge.theBullet = Shot(i == 6 ? "Bull" : "Horse");
-			charge.theBullet.gameObject.AddComponent<KnockBack>();
-			ammo.ammo[i].AddComponent<speedbuff>().inventory = inv;
-		}
+		ammo.ammo[6].AddComponent<speedbuff>().inventory = inv;
+		prefabStone horse = ammo.ammo[8].AddComponent<prefabStone>();
+		horse.inventory = inv;
+		horse.theBullet = Shot("Horse");
+		horse.theBullet.gameObject.AddComponent<KnockBack>();
 		ammo.ammo[9].AddComponent<shieldOn>().inventory = inv;
 		prefabStone frog = ammo.ammo[10].AddComponent<prefabStone>();
 		frog.inventory = inv;

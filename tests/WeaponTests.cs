@@ -81,18 +81,28 @@ public class WeaponTests
 	static int Ammo() { return ((int[])Game.Private(Game.Get<Inventory>("/First Person Controller/Inventory"), "ammoAmount"))[0]; }
 
 	[Fact]
-	public void BullKnocksAnEnemyIntoTheNextAndSpeedsThePlayerUpForTenSeconds()
+	public void HorseKnocksAnEnemyIntoTheNextAndBullSpeedsThePlayerUpForTenSeconds()
 	{
-		Holding(-3.53f, 4.85f);
-		Enemy a = Enemies.Spawn(false, -3.53f, 11).GetComponent<Enemy>();
-		Enemy b = Enemies.Spawn(false, -3.53f, 14.5f).GetComponent<Enemy>();
+		Holding(3.53f, -4.85f);
+		int horses = Ammo();
+		Enemy a = Enemies.Spawn(false, 3.53f, 1.3f).GetComponent<Enemy>();
+		Enemy b = Enemies.Spawn(false, 3.53f, 4.8f).GetComponent<Enemy>();
 		Game.Do("click 0", "wait 0.8");
+		Assert.Equal(horses - 1, Ammo());
 		Assert.Equal(100, a.health);
 		Assert.Equal(95, b.health);
+		Assert.False(Game.Get<speedBuffEffect>("/First Person Controller").buff);
+
+		Holding(-3.53f, 4.85f);
+		int bulls = Ammo();
+		Game.Do("click 0");
+		Assert.Empty(GameObject.FindGameObjectsWithTag("PlayerBullet"));
+		Assert.Equal(bulls - 1, Ammo());
 		CharacterMotor motor = Game.Get<CharacterMotor>("/First Person Controller");
+		Game.Do("wait 0.1");
 		Assert.Equal(50, motor.movement.maxForwardSpeed);
 		Assert.True(Game.Shows("Speed Icon"));
-		Game.Do("wait 9.5");
+		Game.Do("wait 10");
 		Assert.Equal(5, motor.movement.maxForwardSpeed);
 		Assert.False(Game.Shows("Speed Icon"));
 	}
