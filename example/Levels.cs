@@ -208,7 +208,7 @@ public static class Levels
 		playerHealth health = player.AddComponent<playerHealth>();
 		AntiHighJump jump = player.AddComponent<AntiHighJump>();
 		jump.maxYSpeed = 10;
-		jump.maxKnockBack = 20;
+		jump.maxKnockBack = 55;
 		player.AddComponent<MouseLookJS>().axes = MouseLookJS.RotationAxes.MouseX;
 		speedBuffEffect buff = player.AddComponent<speedBuffEffect>();
 		buff.controller = player;

@@ -1,7 +1,8 @@
-// Stand-in for the Standard Assets' CharacterMotor: each frame it moves its object by the
-// Horizontal and Vertical axes at the max speeds, plus movement.velocity, which gravity pulls
-// down and ground acceleration slows; it keeps to the floor it stands on and sets the
-// CharacterController's velocity.
+// Stand-in for the Standard Assets' CharacterMotor: movement.velocity is its whole velocity. Each
+// frame its horizontal part moves toward what the Horizontal and Vertical axes ask for (the max
+// speeds by direction) by at most the ground acceleration (air acceleration off the floor),
+// gravity pulls its vertical part down, and the object moves by it; it keeps to the floor it
+// stands on and sets the CharacterController's velocity.
 using UnityEngine;
 
 public class CharacterMotorMovement
@@ -31,20 +32,19 @@ public class CharacterMotor : MonoBehaviour
 		Vector3 walk = transform.TransformDirection(new Vector3(h * movement.maxSidewaysSpeed, 0,
 			v * (v > 0 ? movement.maxForwardSpeed : movement.maxBackwardsSpeed)));
 		walk.y = 0;
+		float acceleration = transform.position.y <= floor ? movement.maxGroundAcceleration : movement.maxAirAcceleration;
 		Vector3 flat = new Vector3(movement.velocity.x, 0, movement.velocity.z);
-		flat = Vector3.MoveTowards(flat, Vector3.zero, movement.maxGroundAcceleration * dt);
+		flat = Vector3.MoveTowards(flat, walk, acceleration * dt);
 		movement.velocity = new Vector3(flat.x, movement.velocity.y - movement.gravity * dt, flat.z);
-		Vector3 total = walk + movement.velocity;
-		Vector3 p = transform.position + total * dt;
+		Vector3 p = transform.position + movement.velocity * dt;
 		if (p.y < floor)
 		{
 			p.y = floor;
 			movement.velocity = new Vector3(movement.velocity.x, 0, movement.velocity.z);
-			total.y = 0;
 		}
 		transform.position = p;
 		CharacterController controller = GetComponent<CharacterController>();
 		if (controller != null)
-			controller.velocity = total;
+			controller.velocity = movement.velocity;
 	}
 }

@@ -112,21 +112,26 @@ public class MovementTests
 		motor.SetVelocity(new Vector3(0, 30, 0));
 		Game.Do("wait 0.02");
 		Assert.Equal(new Vector3(0, 10, 0), motor.movement.velocity);
-		motor.SetVelocity(new Vector3(30, 0, 0));
-		Game.Do("wait 0.02");
-		Assert.Equal(20, motor.movement.velocity.x, 3);
 		motor.SetVelocity(Vector3.zero);
 
-		Game.Do("move \"/First Person Controller\" -12 1 -14.1", "wait 0.3", "axis Vertical 1", "wait 0.06", "axis Vertical 0", "wait 0.3");
-		Assert.True(Game.Shows("The fire is too hot"));
-		Assert.True(motor.transform.position.z < -14.3f);
+		Game.Do("move \"/First Person Controller\" 12 1 -17", "axis Vertical 1", "wait 0.5");
+		Assert.Equal(5, motor.movement.velocity.z, 3);
+		for (int i = 0; i < 50 && motor.transform.position.z < -14; i++)
+			Game.Do("wait 0.02");
+		Game.Do("wait 0.02");
+		Assert.True(motor.movement.velocity.z < 1);
+
+		Game.Do("axis Vertical 0", "move \"/First Person Controller\" -12 1 -40", "wait 0.5");
+		Game.Do("button \"/First Person Controller\" hax", "axis Vertical 1", "wait 0.4");
+		Assert.Equal(50, motor.movement.velocity.z, 3);
+		for (int i = 0; i < 50 && !Game.Shows("The fire is too hot"); i++)
+			Game.Do("wait 0.02");
+		Assert.Equal(-55, motor.movement.velocity.z, 3);
+		float z = motor.transform.position.z;
+		Game.Do("axis Vertical 0", "wait 0.1");
+		Assert.True(motor.transform.position.z < z);
 		Game.Do("wait 4.1");
 		Assert.False(Game.Shows("The fire is too hot"));
-
-		Game.Do("move \"/First Person Controller\" 12 1 -15", "wait 0.1");
-		motor.SetVelocity(new Vector3(0, 0, 10));
-		Game.Do("wait 0.15");
-		Assert.Equal(Vector3.zero, motor.movement.velocity);
 
 		Game.Play(6, "wait 0.1", "move /Player 4.5 1 -10", "wait 0.1");
 		CharacterMotor climber = Game.Get<CharacterMotor>("/Player");
