@@ -2,6 +2,7 @@
 // input, one a line, feeding the input as a player would and running the frames.
 //   dotnet run --project example -- [level] [spawn mode]
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
@@ -134,25 +135,54 @@ public static class Session
 	static void Inspect(GameObject g)
 	{
 		Console.WriteLine(g.name + " at " + g.transform.position + " facing " + g.transform.eulerAngles);
-		foreach (MonoBehaviour b in g.GetComponents<MonoBehaviour>())
+		foreach (Component c in g.GetComponents<Component>())
 		{
-			Console.WriteLine("  " + b.GetType().Name + (b.enabled ? "" : " (disabled)"));
-			foreach (FieldInfo f in b.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-				Console.WriteLine("    " + f.Name + " = " + Show(f.GetValue(b)));
+			if (c is Transform)
+				continue;
+			bool on = c is Behaviour ? ((Behaviour)c).enabled : !(c is Collider) || ((Collider)c).enabled;
+			Console.WriteLine("  " + c.GetType().Name + (on ? "" : " (disabled)"));
+			foreach (string line in State(c))
+				Console.WriteLine("    " + line);
+		}
+	}
+
+	// Public fields and properties, those of the engine's base classes left out; an override is
+	// shown where its base declares it.
+	static IEnumerable<string> State(object o)
+	{
+		const BindingFlags own = BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly;
+		for (Type t = o.GetType(); t != null && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(UnityEngine.Object); t = t.BaseType)
+		{
+			foreach (FieldInfo f in t.GetFields(own))
+				yield return f.Name + " = " + Show(f.GetValue(o));
+			foreach (PropertyInfo p in t.GetProperties(own))
+				if (p.GetIndexParameters().Length == 0 && p.GetGetMethod().GetBaseDefinition().DeclaringType == t)
+					yield return p.Name + " = " + Show(p.GetValue(o, null));
 		}
 	}
 
 	static string Show(object v)
 	{
+		if (v is Material)
+			return "(" + string.Join(", ", State(v)) + ")";
 		if (v is UnityEngine.Object)
 			return (UnityEngine.Object)v ? ((UnityEngine.Object)v).name : "null";
+		List<string> items = new List<string>();
+		if (v is IDictionary)
+		{
+			foreach (DictionaryEntry e in (IDictionary)v)
+				items.Add(e.Key + " = " + Show(e.Value));
+			return "{" + string.Join(", ", items) + "}";
+		}
 		if (v is Array)
 		{
-			List<string> items = new List<string>();
 			foreach (object o in (Array)v)
 				items.Add(Show(o));
 			return "[" + string.Join(", ", items) + "]";
 		}
+		// A struct without text of its own, such as a Color, shows its fields.
+		if (v != null && v.GetType().IsValueType && v.ToString() == v.GetType().ToString())
+			return "(" + string.Join(", ", State(v)) + ")";
 		return v == null ? "null" : v.ToString();
 	}
 }

@@ -31,7 +31,8 @@ namespace UnityEngine
 		public float speed = 1;
 		private Dictionary<string, object> values;
 
-		Dictionary<string, object> Values { get { return values ?? (values = new Dictionary<string, object>()); } }
+		// What it holds, for the host's inspector.
+		public Dictionary<string, object> Values { get { return values ?? (values = new Dictionary<string, object>()); } }
 		internal override void OnCloned(Dictionary<Object, Object> map) { values = null; }
 
 		public void SetFloat(string name, float value) { Values[name] = value; }
@@ -82,7 +83,8 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		private readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+		// Its colours by name; the host's inspector reads them.
+		public readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		public Texture mainTexture;
 		public Shader shader;
 
