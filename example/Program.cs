@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -174,15 +175,15 @@ public static class Session
 				items.Add(e.Key + " = " + Show(e.Value));
 			return "{" + string.Join(", ", items) + "}";
 		}
-		if (v is Array)
+		if (v is IEnumerable && !(v is string))
 		{
-			foreach (object o in (Array)v)
+			foreach (object o in (IEnumerable)v)
 				items.Add(Show(o));
 			return "[" + string.Join(", ", items) + "]";
 		}
-		// A struct without text of its own, such as a Color, shows its fields.
-		if (v != null && v.GetType().IsValueType && v.ToString() == v.GetType().ToString())
-			return "(" + string.Join(", ", State(v)) + ")";
+		// A value without text of its own, such as a Color or the motor's movement, shows its state.
+		if (v != null && v.ToString() == v.GetType().ToString())
+			return State(v).Any() ? "(" + string.Join(", ", State(v)) + ")" : v.GetType().Name;
 		return v == null ? "null" : v.ToString();
 	}
 }
