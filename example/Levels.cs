@@ -208,6 +208,7 @@ public static class Levels
 		playerHealth health = player.AddComponent<playerHealth>();
 		AntiHighJump jump = player.AddComponent<AntiHighJump>();
 		jump.maxYSpeed = 10;
+		// The speed buff's 50 passes; a harder push, such as TooHot's 60 on a buffed player, is cut.
 		jump.maxKnockBack = 55;
 		player.AddComponent<MouseLookJS>().axes = MouseLookJS.RotationAxes.MouseX;
 		speedBuffEffect buff = player.AddComponent<speedBuffEffect>();
