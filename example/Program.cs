@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -164,9 +163,7 @@ public static class Session
 
 	static string Show(object v)
 	{
-		if (v is Material)
-			return "(" + string.Join(", ", State(v)) + ")";
-		if (v is UnityEngine.Object)
+		if (v is UnityEngine.Object && !(v is Material))
 			return (UnityEngine.Object)v ? ((UnityEngine.Object)v).name : "null";
 		List<string> items = new List<string>();
 		if (v is IDictionary)
@@ -181,9 +178,13 @@ public static class Session
 				items.Add(Show(o));
 			return "[" + string.Join(", ", items) + "]";
 		}
-		// A value without text of its own, such as a Color or the motor's movement, shows its state.
-		if (v != null && v.ToString() == v.GetType().ToString())
-			return State(v).Any() ? "(" + string.Join(", ", State(v)) + ")" : v.GetType().Name;
-		return v == null ? "null" : v.ToString();
+		if (v == null)
+			return "null";
+		// A value without text of its own, such as a Color, a material or the motor's movement,
+		// shows its state.
+		if (v.ToString() != v.GetType().ToString())
+			return v.ToString();
+		string state = string.Join(", ", State(v));
+		return state == "" ? v.GetType().Name : "(" + state + ")";
 	}
 }
