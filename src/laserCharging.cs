@@ -113,7 +113,8 @@ public class laserCharging : UnityEngine.MonoBehaviour
 					UnityEngine.Object.Destroy(this.laserEffect);
 				}
 			}
-			this.laserEffect.transform.position = this.transform.TransformPoint(new UnityEngine.Vector3((float)0, positionInGOSpace.y, positionInGOSpace.z));
+			if (this.laserEffect != null)
+				this.laserEffect.transform.position = this.transform.TransformPoint(new UnityEngine.Vector3((float)0, positionInGOSpace.y, positionInGOSpace.z));
 			this.laser = laser1;
 		}
  

@@ -140,6 +140,9 @@ public class BossTests
 		Assert.NotNull(GameObject.Find("Laser Charge(Clone)"));
 		Game.Do("move \"/First Person Controller\" 0 1 64", "wait 5.9");
 		Assert.Equal(100, player.en);
+		// Off to the side and above, the first beam hits nothing, and that is no fault.
+		Assert.DoesNotContain("Exception", Game.Output("move \"/First Person Controller\" 60 30 80", "wait 0.2"));
+		Game.Do("move \"/First Person Controller\" 0 1 64");
 		Game.Do("wait 0.5");
 		Assert.NotNull(GameObject.Find("Laser Beam(Clone)"));
 		Assert.True(player.en < 100);
