@@ -49,7 +49,7 @@ public class Explosion : MonoBehaviour
         		if(!(hit.CompareTag("ammo")) && !(hit.CompareTag("Payload"))) {
         			Container container = new Container((int)TheDamage, hit.collider.transform, "enemy", "instant");
         			damageDisplay.transform.SendMessage ("DisplayDamage", container);
-        			hit.transform.SendMessage("ApplyDamage", TheDamage, SendMessageOptions.DontRequireReceiver);
+        			hit.transform.SendMessage("ApplyDamage", (int)TheDamage, SendMessageOptions.DontRequireReceiver);
             		hit.rigidbody.AddExplosionForce(power, explosionPos, radius, lift);
         		}
         	}
@@ -58,7 +58,7 @@ public class Explosion : MonoBehaviour
         			if (!hasDamage){
         				Container container = new Container((int)TheDamage, hit.collider.transform, "enemy", "instant");
             			damageDisplay.transform.SendMessage ("DisplayDamage", container);
-            			hit.transform.SendMessage("ApplyDamage", TheDamage, SendMessageOptions.DontRequireReceiver);
+            			hit.transform.SendMessage("ApplyDamage", (int)TheDamage, SendMessageOptions.DontRequireReceiver);
         				hasDamage = true;
         			}
         	}

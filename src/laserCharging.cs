@@ -100,7 +100,7 @@ public class laserCharging : UnityEngine.MonoBehaviour
 					if (this.count > 2) {
 						ImpactContainer impCont= new ImpactContainer(this.transform.position);
 						this.damageDisplay.transform.SendMessage("DisplayImpact", impCont);
-						hit.collider.transform.SendMessage("ApplyDamage", this.laserDamage, UnityEngine.SendMessageOptions.DontRequireReceiver);
+						hit.collider.transform.SendMessage("ApplyDamage", (int)this.laserDamage, UnityEngine.SendMessageOptions.DontRequireReceiver);
 						this.count = 0;
 					}
 					else {
