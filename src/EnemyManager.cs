@@ -63,7 +63,7 @@ public class EnemyManager : MonoBehaviour
                     // on lookup.
                     if (normalSP.Count != (int)0)
                     {
-                        StartCoroutine_Auto(NormalSpawn());
+                        yield return StartCoroutine_Auto(NormalSpawn());
                     }
                 }
             else if (_switch1 == SpawnType.Wave)
@@ -157,8 +157,8 @@ public class EnemyManager : MonoBehaviour
     }
     
     /// <summary>
-    /// The WaitForSeconds at the end only delays this coroutine's own finish; StartSpawn does not
-    /// wait on it.
+    /// StartSpawn waits for this to finish, so the WaitForSeconds at the end spaces the spawns by
+    /// spawnTime.
     /// </summary>
     public IEnumerator NormalSpawn()
     {

@@ -103,6 +103,10 @@ public class SpawnModeTests
 		Game.Play(1, "wait 0.02");
 		Assert.Equal(4, Points().Count);
 		Game.Do("wait 1");
+		Assert.Equal(1, Alive());
+		Game.Do("wait 5");
+		Assert.Equal(2, Alive());
+		Game.Do("wait 25");
 		Assert.Equal(6, Alive());
 		Game.Do("move \"/First Person Controller\" 0 1 -100", "wait 0.1");
 		Assert.Equal(new[] { "Spawn 3" }, Points().Select(p => p.name));
