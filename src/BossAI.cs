@@ -80,6 +80,8 @@ public class BossAI : UnityEngine.MonoBehaviour {
 	private DesirabilityMembership M_desirability;
 	private DistanceMembership M_distance;
 	private bool audioFadeout;
+	private bool spawnedAt2000;
+	private bool spawnedAt1000;
 	#region builtin
 
 	public virtual void Start() {
@@ -393,11 +395,13 @@ public class BossAI : UnityEngine.MonoBehaviour {
 			}
 		}
 
-		// The spawning of animals, every 1000 HP.
-		if (health == 2000) {
+		// The spawning of animals, once at each 1000 HP mark.
+		if (health <= 2000 && !spawnedAt2000) {
+			spawnedAt2000 = true;
 			animalSpawn();
 		}
-		if (health == 1000) {
+		if (health <= 1000 && !spawnedAt1000) {
+			spawnedAt1000 = true;
 			animalSpawn();
 		}
 	}

@@ -168,7 +168,11 @@ public class BossTests
 
 		Game.Do("button /Bossman/Hitbox ApplyDamage 1000", "wait 0.1");
 		Assert.NotNull(GameObject.Find("/frog"));
+		// The animals return once at 2000, and again when a hit passes 1000.
+		Game.Do("move \"/First Person Controller\" 0 1 6", "wait 0.1", "key e", "wait 0.1");
+		Assert.Null(GameObject.Find("/frog"));
 		Game.Do("button /Bossman/Hitbox ApplyDamage 1001", "wait 2");
+		Assert.NotNull(GameObject.Find("/frog"));
 		Assert.True(Boss().bossModel.renderer.material.color.b < 1);
 		Assert.NotNull(GameObject.Find("Rage Smoke(Clone)"));
 		Assert.Equal(6, Field("maxMissiles"));
