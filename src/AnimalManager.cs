@@ -202,43 +202,53 @@ public class AnimalManager : MonoBehaviour
             switch (n)
             {
                 case "frog":
+                    Vacate(frogSP, frogCount, t);
                     frogCount += 1;
                     break;
 
                 case "cow":
+                    Vacate(cowSP, cowCount, t);
                     cowCount += 1;
                     break;
 
                 case "dog":
+                    Vacate(dogSP, dogCount, t);
                     dogCount += 1;
                     break;
 
                 case "rat":
+                    Vacate(ratSP, ratCount, t);
                     ratCount += 1;
                     break;
 
                 case "horse":
+                    Vacate(horseSP, horseCount, t);
                     horseCount += 1;
                     break;
 
                 case "goat":
+                    Vacate(goatSP, goatCount, t);
                     goatCount += 1;
                     break;
 
                 case "sheep":
+                    Vacate(sheepSP, sheepCount, t);
                     sheepCount += 1;
                     break;
 
 
                 case "cat":
+                    Vacate(catSP, catCount, t);
                     catCount += 1;
                     break;
 
                 case "chicken":
+                    Vacate(chickenSP, chickenCount, t);
                     chickenCount += 1;
                     break;
 
                 case "bull":
+                    Vacate(bullSP, bullCount, t);
                     bullCount += 1;
                     break;
 
@@ -250,9 +260,25 @@ public class AnimalManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Refills the first N spawn points of each kind, where N is the pickup count, so a count above
-    /// the array length throws IndexOutOfRangeException; e.g. 3 frogs picked up with 2 frogSP
-    /// entries fails on index 2.
+    /// Swaps the spawn point nearest the picked-up animal's position t to index count, so the
+    /// first points of the array are the emptied ones.
+    /// </summary>
+    void Vacate(Transform[] sp, int count, Vector3 t)
+    {
+        int nearest = count;
+        for (int i = count + 1; i < sp.Length; i++)
+        {
+            if (Vector3.Distance(sp[i].position, t) < Vector3.Distance(sp[nearest].position, t))
+                nearest = i;
+        }
+        Transform temp = sp[count];
+        sp[count] = sp[nearest];
+        sp[nearest] = temp;
+    }
+
+    /// <summary>
+    /// Refills the first N spawn points of each kind, where N is the pickup count: the points that
+    /// PickedUp emptied.
     /// </summary>
     public void RespawnAnimals()
     {

@@ -1,4 +1,5 @@
 // The inventory, its reload, and the animals that it picks up.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -76,15 +77,21 @@ public class AnimalTests
 		Assert.Equal(new Vector3(0, 0, 8), GameObject.Find("/frog").transform.position);
 	}
 
+	static Vector3[] Frogs() { return GameObject.FindGameObjectsWithTag("ammo").Where(g => g.name == "frog").Select(g => g.transform.position).OrderBy(p => -p.z).ToArray(); }
+
 	[Fact]
 	public void SurvivalCountsPickupsUntilRespawnAnimals()
 	{
-		Game.Play(3, "move \"/First Person Controller\" 0 1 6", "wait 0.1", "key e", "wait 11");
+		Game.Play(3);
 		AnimalManager animals = Game.Get<AnimalManager>("/AnimalManager");
+		// A second frog point: the frog picked up there is the one that comes back.
+		animals.frogSP = new[] { animals.frogSP[0], new GameObject("frog SP 2").transform };
+		animals.frogSP[1].position = new Vector3(0, 0, -20);
+		Game.Do("move \"/First Person Controller\" 0 1 -18", "wait 0.1", "key e", "wait 11");
 		Assert.Equal(1, animals.frogCount);
-		Assert.Null(GameObject.Find("/frog"));
+		Assert.Equal(new[] { new Vector3(0, 0, 8) }, Frogs());
 		Game.Do("button /AnimalManager RespawnAnimals");
 		Assert.Equal(0, animals.frogCount);
-		Assert.Equal(new Vector3(0, 0, 8), GameObject.Find("/frog").transform.position);
+		Assert.Equal(new[] { new Vector3(0, 0, 8), new Vector3(0, 0, -20) }, Frogs());
 	}
 }
