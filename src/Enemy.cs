@@ -197,9 +197,9 @@ public class Enemy : MonoBehaviour
                                 Enemy)))).getBulletState())
                 {
                     ApplyDamage(5);
-                    _isBullet = false;
+                    _isBullet = true;
                     ((Enemy)(collision.gameObject.GetComponent(typeof(
-                                 Enemy)))).setBulletState(true);
+                                 Enemy)))).setBulletState(false);
                     Container containerE = new Container(5, transform,
                         "enemy", "instant");
                     damageDisplay.transform.SendMessage("DisplayDamage",

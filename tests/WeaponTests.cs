@@ -91,6 +91,9 @@ public class WeaponTests
 		Assert.Equal(horses - 1, Ammo());
 		Assert.Equal(100, a.health);
 		Assert.Equal(95, b.health);
+		// The struck enemy carries the flag on.
+		Assert.True(b.getBulletState());
+		Assert.False(a.getBulletState());
 		Assert.False(Game.Get<speedBuffEffect>("/First Person Controller").buff);
 
 		Holding(-3.53f, 4.85f);
