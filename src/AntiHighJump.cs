@@ -27,12 +27,12 @@ public class AntiHighJump : MonoBehaviour
 			motor.movement.velocity = new Vector3 (movement.x, maxYSpeed, movement.z);
 
 		// Horizontal speed is measured without y so a fall does not trigger the knockback cap, and
-		// y is put back unchanged.
+		// y keeps the value that the cap above left.
 		Vector3 currVelocity = new Vector3 (movement.x, 0, movement.z);
 		if (currVelocity.magnitude > maxKnockBack) {
 			currVelocity = Vector3.Normalize(currVelocity) * maxKnockBack;
 
-			motor.movement.velocity = new Vector3(currVelocity.x, movement.y, currVelocity.z);
+			motor.movement.velocity = new Vector3(currVelocity.x, motor.movement.velocity.y, currVelocity.z);
 		}
 	}
 }

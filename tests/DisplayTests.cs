@@ -109,9 +109,9 @@ public class MovementTests
 		Enemies.Quiet(1);
 		CharacterMotor motor = Game.Get<CharacterMotor>("/First Person Controller");
 		Game.Do("wait 0.1");
-		motor.SetVelocity(new Vector3(0, 30, 0));
+		motor.SetVelocity(new Vector3(60, 30, 0));
 		Game.Do("wait 0.02");
-		Assert.Equal(new Vector3(0, 10, 0), motor.movement.velocity);
+		Assert.Equal(new Vector3(55, 10, 0), motor.movement.velocity);
 		motor.SetVelocity(Vector3.zero);
 
 		Game.Do("move \"/First Person Controller\" 12 1 -17", "axis Vertical 1", "wait 0.5");
