@@ -64,13 +64,13 @@ public class DDisplay : MonoBehaviour {
 		int i;
 		timeDelta = Time.deltaTime;
 
-		// Always reads index 0, removing it once older than 1.5 s, so only the oldest entry is
-		// drawn and aged on each pass.
-		for (i = 0; i < size; i++) {
-			Container c = msgList[0];
+		// Reads every entry, from the last so that removing one older than 1.5 s skips none; each
+		// is aged once a frame, on the Repaint event.
+		for (i = size - 1; i >= 0; i--) {
+			Container c = msgList[i];
 
 			if (c._time > 1.5f)
-				msgList.RemoveAt (0);
+				msgList.RemoveAt (i);
 
 			if(c._target == "enemy"){
 				if(c._type == "instant")
@@ -119,11 +119,12 @@ public class DDisplay : MonoBehaviour {
 						GUI.Label (new Rect (displayPos.x, Screen.height - displayPos.y - magnitude, 60, 60), string.Empty+ -c._dmg, style);	
 					}
 				}
-				c._time += timeDelta;
 			}
 			else if(c._target == "player"){
 				Vector3 displayPos = c._transform.position;
 			}
+			if (Event.current.type == EventType.Repaint)
+				c._time += timeDelta;
 		}
 	}
 

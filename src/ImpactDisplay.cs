@@ -49,13 +49,12 @@ public class ImpactDisplay : MonoBehaviour {
 		int i;
 		timeDelta = Time.deltaTime;
 		
-		// Like DDisplay, only the oldest marker (index 0) is drawn each pass, and it is removed
-		// after 1 s.
-		for (i = 0; i < size; i++){
-			ImpactContainer c = msgList[0];
+		// Like DDisplay, every marker is drawn, from the last, and each is removed after 1 s.
+		for (i = size - 1; i >= 0; i--){
+			ImpactContainer c = msgList[i];
 
 			if (c._time > 1)
-				msgList.RemoveAt (0);
+				msgList.RemoveAt (i);
 			Camera cam = chooseCamera ();
 			// The -45 offsets the texture's own orientation inside rect so it points from the
 			// screen centre toward the hit.
@@ -74,7 +73,8 @@ public class ImpactDisplay : MonoBehaviour {
 			Color rgb = GUI.color;
 			rgb.a = alpha;
 			GUI.color = rgb;
-			c._time += timeDelta;
+			if (Event.current.type == EventType.Repaint)
+				c._time += timeDelta;
 		}		
 		
 	}

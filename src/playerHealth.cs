@@ -77,14 +77,14 @@ public class playerHealth : MonoBehaviour {
 		GUI.DrawTexture (new Rect (Screen.width*0.5f -300, Screen.height - 100, 75, 75), heart);
 		
 		
-		// Messages are read from the front; when the front one is over one second old it is
-		// removed, so the next entry moves to index 0.
+		// Every message is read, from the last, so that removing one over one second old skips
+		// none; each is aged once a frame, on the Repaint event.
 		int len = msgList.Count;
 		float dTime = Time.deltaTime;
-		for(int i = 0; i < len; i++){
-			Container c = msgList[0];
+		for(int i = len - 1; i >= 0; i--){
+			Container c = msgList[i];
 			if(c._time > 1){
-				msgList.RemoveAt(0);
+				msgList.RemoveAt(i);
 			}
 
 			style.normal.textColor = Color.red;
@@ -94,7 +94,8 @@ public class playerHealth : MonoBehaviour {
 			style.normal.textColor = fade;
 			float moveUp = 50 * (c._time/1.5f);
 			GUI.Label (new Rect (Screen.width*0.5f - 200, Screen.height - 130 - moveUp, 100, 100), "" + -c._dmg, style);
-			c._time += dTime;
+			if (Event.current.type == EventType.Repaint)
+				c._time += dTime;
 			
 		}
 		

@@ -1,4 +1,5 @@
 // Jobs 17 and 18: what the displays draw, the cameras, and how the player and the world move.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -17,12 +18,19 @@ public class DisplayTests
 		Assert.True(later.Alpha < first.Alpha);
 		Game.Do("wait 1");
 		Assert.False(Game.Shows("-20"));
+		// Two hits close together show two numbers, each for 1.5 s.
+		Game.Do("click 0", "wait 0.1", "click 0", "wait 1.2");
+		Assert.Equal(2, GUI.Drawn.Count(d => d.Text == "-20"));
+		Game.Do("wait 0.5");
+		Assert.False(Game.Shows("-20"));
 		Assert.Equal(new Rect(480, 352, 64, 64), Game.Drawn("Crosshair").Rect);
 
 		Enemies.Quiet(1);
 		Enemies.Spawn(true, -8, 0);
+		Enemies.Spawn(true, 8, 0);
 		Game.Do("wait 2.2");
-		Assert.InRange(Game.Drawn("Impact Arrow").Angle, -140, -120);
+		Assert.Equal(2, GUI.Drawn.Count(d => d.Text == "Impact Arrow"));
+		Assert.Contains(GUI.Drawn, d => d.Text == "Impact Arrow" && d.Angle > -140 && d.Angle < -120);
 
 		GameObject.Find("/First Person Controller").BroadcastMessage("cottonGuard");
 		GameObject.Find("/First Person Controller").BroadcastMessage("hax");

@@ -16,7 +16,10 @@ public class PlayerTests
 		Game.Do("button \"/First Person Controller\" ApplyDamage 30");
 		Assert.Equal(70, health.en);
 		health.immortal = false;
-		Game.Do("button \"/First Person Controller\" ApplyDamage 70");
+		// A second hit within the second shows beside the first.
+		Game.Do("button \"/First Person Controller\" ApplyDamage 20");
+		Assert.True(Game.Shows("30") && Game.Shows("20"));
+		Game.Do("button \"/First Person Controller\" ApplyDamage 50");
 		Assert.Equal(0, health.en);
 		Assert.NotNull(GameObject.Find("Farmer Down(Clone)"));
 		Game.Do("wait 2.4");

@@ -1,5 +1,5 @@
-// Stand-in for the Unity 4 engine's host-facing parts: Time, Application, Input, Screen, GUI and
-// Debug. Input answers from state that the host sets for the frame; GUI keeps each frame's draws
+// Stand-in for the Unity 4 engine's host-facing parts: Time, Application, Input, Screen, GUI, Event
+// and Debug. Input answers from state that the host sets for the frame; GUI keeps each frame's draws
 // so the host can print what the screen shows.
 using System;
 using System.Collections.Generic;
@@ -107,6 +107,16 @@ namespace UnityEngine
 		}
 	}
 
+	public enum EventType { Layout, Repaint }
+
+	// The GUI event that OnGUI runs for: each frame the engine calls OnGUI for Layout, then for
+	// Repaint, and only Repaint draws.
+	public class Event
+	{
+		public static Event current = new Event();
+		public EventType type = EventType.Repaint;
+	}
+
 	public static class GUI
 	{
 		internal static readonly List<GUIDraw> drawn = new List<GUIDraw>();
@@ -119,6 +129,8 @@ namespace UnityEngine
 
 		static void Add(Rect r, string text, bool label, float alpha)
 		{
+			if (Event.current.type != EventType.Repaint)
+				return;
 			GUIDraw d = new GUIDraw();
 			d.Text = text;
 			d.IsLabel = label;
