@@ -54,8 +54,10 @@ public class prefabDog : MonoBehaviour
 	{
 		if(this.showInvalid)
 		{
-			// The "Invalid Target" label stays for 5 seconds of OnGUI time, then hides.
-			time+= Time.deltaTime;
+			// The "Invalid Target" label stays for 5 seconds, counted on the Repaint event, then
+			// hides.
+			if (Event.current.type == EventType.Repaint)
+				time+= Time.deltaTime;
 			if(time>=5)
 			{
 				time = 0;
@@ -68,10 +70,11 @@ public class prefabDog : MonoBehaviour
 	}
 	/// <summary>
 	/// Accepts only objects tagged Enemy; Bossman is always valid, other enemies only while health
-	/// is above 0. A non-enemy shows the invalid message.
+	/// is above 0. A non-enemy shows the invalid message. Any other click clears the last target.
 	/// </summary>
 	public virtual void updateTarget(Transform target1)
 	{
+		isValidTarget = false;
 		if(target1.gameObject.tag == "Enemy" )
 		{
 			if(target1.transform.name == "Bossman")
