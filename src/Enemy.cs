@@ -184,7 +184,7 @@ public class Enemy : MonoBehaviour
 
     /// <summary>
     /// An enemy flagged as a bullet that hits this one at over 5 units per second deals 5 damage
-    /// and hands the flag on, so knock-backs chain through groups.
+    /// and keeps the flag, so only the enemy it strikes is hurt, whichever handler runs first.
     /// </summary>
     public virtual void OnCollisionEnter(Collision collision)
     {
@@ -197,9 +197,9 @@ public class Enemy : MonoBehaviour
                                 Enemy)))).getBulletState())
                 {
                     ApplyDamage(5);
-                    _isBullet = true;
+                    _isBullet = false;
                     ((Enemy)(collision.gameObject.GetComponent(typeof(
-                                 Enemy)))).setBulletState(false);
+                                 Enemy)))).setBulletState(true);
                     Container containerE = new Container(5, transform,
                         "enemy", "instant");
                     damageDisplay.transform.SendMessage("DisplayDamage",

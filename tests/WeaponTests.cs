@@ -91,10 +91,15 @@ public class WeaponTests
 		Assert.Equal(horses - 1, Ammo());
 		Assert.Equal(100, a.health);
 		Assert.Equal(95, b.health);
-		// The struck enemy carries the flag on.
-		Assert.True(b.getBulletState());
-		Assert.False(a.getBulletState());
 		Assert.False(Game.Get<speedBuffEffect>("/First Person Controller").buff);
+
+		// The same when the enemy behind spawned first, so its handler runs first.
+		Holding(3.53f, -4.85f);
+		b = Enemies.Spawn(false, 3.53f, 4.8f).GetComponent<Enemy>();
+		a = Enemies.Spawn(false, 3.53f, 1.3f).GetComponent<Enemy>();
+		Game.Do("click 0", "wait 0.8");
+		Assert.Equal(100, a.health);
+		Assert.Equal(95, b.health);
 
 		Holding(-3.53f, 4.85f);
 		int bulls = Ammo();
