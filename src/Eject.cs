@@ -22,7 +22,6 @@ public class Eject : MonoBehaviour {
 	/// per step.
 	/// </summary>
 	public IEnumerator OnTriggerStay (Collider other) {
-		bool active = true;
 		BurnLevel +=  Time.deltaTime/12000;
 		if (other.renderer) {
 			// The burn amount is subtracted again on each call, so the darkening speeds up the
@@ -44,7 +43,7 @@ public class Eject : MonoBehaviour {
 			}		
 		// Only ejects once the grill receives SetStatus(true), which the toaster broadcasts when
 		// powering off.
-		if ( status == active)
+		if (status)
 			{
 				print("EJECT");
 			if (other.attachedRigidbody){

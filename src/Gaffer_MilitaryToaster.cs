@@ -21,12 +21,11 @@ public class Gaffer_MilitaryToaster : MonoBehaviour {
 
 	// Update is called once per frame
 	public void Update () {
-		bool gg = true;
 		// Horizontal input spins the prop directly at 10 degrees per unit of axis per frame, on
 		// top of any turntable spin.
 		float hors = Input.GetAxis("Horizontal")*10;
 		this.transform.Rotate(0, hors, 0);
-		if (turntable == gg) {
+		if (turntable) {
 			transform.Rotate(Vector3.down*Time.deltaTime * turnSpeed);
 			}
 			

@@ -198,7 +198,6 @@ public class Inventory : UnityEngine.MonoBehaviour
 
 	public virtual void OnTriggerEnter(UnityEngine.Collider other)
 	{
-		bool flagcheck = true;
 		// Tagged objects must be named exactly as an ammo type, because the name becomes the slot
 		// content and decides the ammo amount.
 		if (other.CompareTag("ammo")) {
@@ -213,7 +212,7 @@ public class Inventory : UnityEngine.MonoBehaviour
 		}
 		// pickedFlag is reset before loading, so the ending loads once per flag pickup.
 		if (other.CompareTag("ctfBase")) {
-			if (pickedFlag == flagcheck) {
+			if (pickedFlag) {
                 ((playerHealth)UnityEngine.GameObject.Find("/First Person Controller").GetComponent(typeof(playerHealth))).immortal = true;
 				this.pickedFlag = false;
 				this.signalSet.SetActive(false);
@@ -233,7 +232,6 @@ public class Inventory : UnityEngine.MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		bool flagcheck = true;
 		// Slots are 60 px wide and 75 px apart, starting 30 px left of screen centre. With four
 		// slots the left edges sit at -30, 45, 120 and 195, and the last of these matches the
 		// Reloading spinner.
@@ -275,7 +273,7 @@ public class Inventory : UnityEngine.MonoBehaviour
 				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(screenPos.x, UnityEngine.Screen.height - screenPos.y - 30, (float)60, (float)60), this.ebutton);
 			}
 		}
-		if (pickedFlag == flagcheck) {
+		if (pickedFlag) {
 			UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(UnityEngine.Screen.width * 0.5F + 310, UnityEngine.Screen.height - 110, (float)80, (float)80), this.toaster);
 		}
 	}

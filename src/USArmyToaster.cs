@@ -35,10 +35,9 @@ public class USArmyToaster : MonoBehaviour {
 		}
 
 	public IEnumerator PowerUp () {
-		bool fga2 = true;
 		// Powering off sets the grill status first, waits 0.1 s, then clears power, so ejection
 		// happens before the state changes.
-		if (power == fga2) {
+		if (power) {
 			transform.renderer.material.shader = shader1;
 			grill.BroadcastMessage("SetStatus", true);
 			yield return new WaitForSeconds(0.1f);
@@ -57,11 +56,10 @@ public class USArmyToaster : MonoBehaviour {
 	}
 
 	public void Update () {
-		bool wgg = true;
 		// P1 counts time since the last toggle and drives every lerp; at P1 = 2 the handle and
 		// grill glow reach their end values while switched on.
 		P1 += Time.deltaTime;
-		if (power == wgg) {
+		if (power) {
 			TIMER += Time.deltaTime;
 			// Lerping from the current position gives an ease-out, since the fraction grows each
 			// frame.

@@ -23,20 +23,19 @@ public class bossWin : MonoBehaviour
     /// </summary>
     public void Update()
     {
-        var v1 = true;
         if (!GameObject.Find("/Bossman") && !(won))
         {
             won = true;
             fade = true;
             StartCoroutine_Auto(win());
         }
-        if (won == v1)
+        if (won)
         {
             // Fades 0.005 per frame, so from full volume it takes about 200 frames.
             bossMusic.volume = Mathf.Max(bossMusic.volume - 0.005f, (System.Single)0);
         }
         // fade makes the victory clip play once after the volume reaches zero.
-        if (bossMusic.volume == (int)0 && fade == v1)
+        if (bossMusic.volume == (int)0 && fade)
         {
             AudioSource.PlayClipAtPoint(happyMusic, new Vector3((System.Single)0, (System.Single)0, (System.Single)0));
             fade = false;

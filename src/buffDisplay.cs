@@ -26,8 +26,7 @@ public class buffDisplay : MonoBehaviour
 	
 	public void Update ()
 	{
-		bool fga = true;
-		if ((speed.GetComponent(typeof(speedBuffEffect)) as speedBuffEffect).buff == fga)
+		if ((speed.GetComponent(typeof(speedBuffEffect)) as speedBuffEffect).buff)
 		{
 			speedbuff = true;
 		}
@@ -35,7 +34,7 @@ public class buffDisplay : MonoBehaviour
 		{
 			speedbuff = false;
 		}
-		if (invuln.activeSelf == fga)
+		if (invuln.activeSelf)
 		{
 			invulnbuff = true;
 		}
@@ -47,23 +46,21 @@ public class buffDisplay : MonoBehaviour
 	
 	public void OnGUI ()
 	{
-		bool fga = false;
-		bool fga2 = true;
 		// A single buff always takes slot1; when both are active, invuln takes slot1 and speed
 		// moves to slot2.
-		if (object.Equals(speedbuff, fga2) && object.Equals(invulnbuff, fga))
+		if (object.Equals(speedbuff, true) && object.Equals(invulnbuff, false))
 		{
 			GUI.DrawTexture(new Rect((float) slot1, (float) (Screen.height - 90), (float) 64, (float) 64), speedIcon);
 		}
 		else
 		{
-			if (object.Equals(speedbuff, fga) && object.Equals(invulnbuff, fga2))
+			if (object.Equals(speedbuff, false) && object.Equals(invulnbuff, true))
 			{
 				GUI.DrawTexture(new Rect((float) slot1, (float) (Screen.height - 90), (float) 64, (float) 64), invulnIcon);
 			}
 			else
 			{
-				if (object.Equals(speedbuff, fga2) && object.Equals(invulnbuff, fga2))
+				if (object.Equals(speedbuff, true) && object.Equals(invulnbuff, true))
 				{
 					GUI.DrawTexture(new Rect((float) slot1, (float) (Screen.height - 90), (float) 64, (float) 64), invulnIcon);
 					GUI.DrawTexture(new Rect((float) slot2, (float) (Screen.height - 90), (float) 64, (float) 64), speedIcon);

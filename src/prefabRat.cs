@@ -51,8 +51,7 @@ public class prefabRat : MonoBehaviour
 		
 	public virtual void Update ()
 	{
-		var condition = true;
-		if(Input.GetMouseButtonDown(0) && enoughAmmo == condition && !((LoadOnClickPause)GameObject.Find("Canvas").GetComponent(typeof(LoadOnClickPause))).pauseGame)
+		if(Input.GetMouseButtonDown(0) && enoughAmmo && !((LoadOnClickPause)GameObject.Find("Canvas").GetComponent(typeof(LoadOnClickPause))).pauseGame)
 		{
 
 			Rigidbody bullet = null;

@@ -19,8 +19,7 @@ public class speedBuffEffect : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Speeds are written every frame, so other scripts changing these limits are overwritten.
-		bool myVar = true;
-		if(buff == myVar){
+		if(buff){
 			((CharacterMotor) controller.GetComponent (typeof(CharacterMotor))).movement.maxForwardSpeed = 50;
 			((CharacterMotor) controller.GetComponent (typeof(CharacterMotor))).movement.maxSidewaysSpeed = 50;
 			((CharacterMotor) controller.GetComponent (typeof(CharacterMotor))).movement.maxBackwardsSpeed = 50;
