@@ -24,7 +24,7 @@ public class CreateShield : MonoBehaviour
         {
             cloneBubble = (GameObject)Instantiate(bubbleShield);
             // Placed two units below the player's position.
-            cloneBubble.transform.position = player.position + new Vector3((System.Single)0, (float)(-(System.Single)2), (System.Single)0);
+            cloneBubble.transform.position = player.position + new Vector3(0, -2, 0);
             canSpawn = false;
             timeUntilNextSpawn = 0;
             audio.PlayOneShot(bubbleSound);
@@ -36,7 +36,7 @@ public class CreateShield : MonoBehaviour
          
         // After 7 seconds the shield is destroyed and can be made again; this runs every frame
         // past 7 until B is pressed.
-        if (!(timeUntilNextSpawn >= (System.Single)7))
+        if (!(timeUntilNextSpawn >= 7))
         {
             return;
         }

@@ -21,15 +21,15 @@ public class EnemyManager : MonoBehaviour
     /// <summary>
     /// Counts from 1; wave N needs N * 5 spawns and N * 5 deaths, so wave 3 is 15 of each.
     /// </summary>
-    private float numWaves = (int)1;
-    public float totalWaves = (int)3;
+    private float numWaves = 1;
+    public float totalWaves = 3;
     private float enemyDeathCount;
     
     //normal
     public bool spawn = true;
     public bool startOfWave = true;
     public float currentEnemyCount;
-    public float maxEnemyCount = (int)20;
+    public float maxEnemyCount = 20;
     public playerHealth playerHealth;
     public GUIStyle style;
     public GameObject player;
@@ -61,7 +61,7 @@ public class EnemyManager : MonoBehaviour
                 {
                     // Guards Random.Range against an empty list, which would give index 0 and fail
                     // on lookup.
-                    if (normalSP.Count != (int)0)
+                    if (normalSP.Count != 0)
                     {
                         yield return StartCoroutine_Auto(NormalSpawn());
                     }
@@ -83,18 +83,18 @@ public class EnemyManager : MonoBehaviour
                     }
                     //Waves
 
-                    if ((totalEnemies < numWaves * (System.Single)5 && enemyDeathCount <= numWaves * (System.Single)5))
+                    if ((totalEnemies < numWaves * 5 && enemyDeathCount <= numWaves * 5))
                     {
                         yield return new WaitForSeconds(spawnTime);
                         WaveSpawn();
                     }
                    
                     //    end of wave
-                    if (enemyDeathCount >= numWaves * (System.Single)5)
+                    if (enemyDeathCount >= numWaves * 5)
                     {
                         // Both counters reset so the next wave's larger target starts from zero.
-                        enemyDeathCount = (int)0;
-                        totalEnemies = (int)0;
+                        enemyDeathCount = 0;
+                        totalEnemies = 0;
                         numWaves += 1;
                         yield return new WaitForSeconds(5);
                         startOfWave = true;
@@ -130,7 +130,7 @@ public class EnemyManager : MonoBehaviour
         var i = new int();
         for (i = 0; i < normalSP.Count; i++)
         {
-            if (normalSP[(int)i] == spawnPoint)
+            if (normalSP[i] == spawnPoint)
             {
                 dup = true;
                 break;
@@ -148,7 +148,7 @@ public class EnemyManager : MonoBehaviour
         var i = new int();
         for (i = 0; i < normalSP.Count; i++)
         {
-            if (normalSP[(int)i] == spawnPoint)
+            if (normalSP[i] == spawnPoint)
             {
                 normalSP.Remove(spawnPoint);
                 break;
@@ -165,8 +165,8 @@ public class EnemyManager : MonoBehaviour
         if (!(currentEnemyCount >= maxEnemyCount))
         {
             // Integer Range excludes the upper bound, giving a valid index 0 to Count - 1.
-            var index = (int)Random.Range(0, normalSP.Count);
-            var clone = (GameObject)Instantiate(DecideEnemy(), normalSP[(int)index].transform.position, normalSP[(int)index].transform.rotation);
+            var index = Random.Range(0, normalSP.Count);
+            var clone = (GameObject)Instantiate(DecideEnemy(), normalSP[index].transform.position, normalSP[index].transform.rotation);
             ((Enemy)clone.GetComponent(typeof(Enemy))).updateEnemy(gameObject, player, survivalPlayerCheck);
             var rig = (AIRig)clone.GetComponentInChildren(typeof(AIRig));
             rig.AI.WorkingMemory.SetItem<GameObject>("payload", payload);
@@ -186,8 +186,8 @@ public class EnemyManager : MonoBehaviour
         {
             return;
         }
-	    var tempWnum = (int)Random.Range(0,waveSP.Length);
-        var clone = (GameObject)Instantiate(DecideEnemy(), waveSP[(int)tempWnum].position, waveSP[(int)tempWnum].rotation);
+	    var tempWnum = Random.Range(0,waveSP.Length);
+        var clone = (GameObject)Instantiate(DecideEnemy(), waveSP[tempWnum].position, waveSP[tempWnum].rotation);
         ((Enemy)clone.GetComponent(typeof(Enemy))).updateEnemy(gameObject, player, survivalPlayerCheck);
         var rig = (AIRig)clone.GetComponentInChildren(typeof(AIRig));
         rig.AI.WorkingMemory.SetItem<GameObject>("payload", payload);
@@ -204,7 +204,7 @@ public class EnemyManager : MonoBehaviour
         var i = new int();
         for (i = 0; i < ctfSP.Length; i++)
         {
-            var clone = (GameObject)Instantiate(DecideEnemyCTF(), ctfSP[(int)i].position, ctfSP[(int)i].rotation);
+            var clone = (GameObject)Instantiate(DecideEnemyCTF(), ctfSP[i].position, ctfSP[i].rotation);
             ((Enemy)clone.GetComponent(typeof(Enemy))).updateEnemy(gameObject, player, survivalPlayerCheck);
             var rig = (AIRig)clone.GetComponentInChildren(typeof(AIRig));
             rig.AI.WorkingMemory.SetItem<GameObject>("payload", payload);
@@ -219,8 +219,8 @@ public class EnemyManager : MonoBehaviour
     public IEnumerator CTFSpawn()
     {
         yield return new WaitForSeconds(20);
-        var spawnPointIndex = (int)Random.Range(0, ctfSP.Length);
-        var clone = (GameObject)Instantiate(DecideEnemyCTF(), ctfSP[(int)spawnPointIndex].position, ctfSP[(int)spawnPointIndex].rotation);
+        var spawnPointIndex = Random.Range(0, ctfSP.Length);
+        var clone = (GameObject)Instantiate(DecideEnemyCTF(), ctfSP[spawnPointIndex].position, ctfSP[spawnPointIndex].rotation);
         ((Enemy)clone.GetComponent(typeof(Enemy))).updateEnemy(gameObject, player, survivalPlayerCheck);
         var rig = (AIRig)clone.GetComponentInChildren(typeof(AIRig));
         rig.AI.WorkingMemory.SetItem<GameObject>("payload", payload);
@@ -237,7 +237,7 @@ public class EnemyManager : MonoBehaviour
         var i = new int();
         for (i = 0; i < ctfENDSP.Length; i++)
         {
-            var clone = (GameObject)Instantiate(DecideEnemy(), ctfENDSP[(int)i].position, ctfENDSP[(int)i].rotation);
+            var clone = (GameObject)Instantiate(DecideEnemy(), ctfENDSP[i].position, ctfENDSP[i].rotation);
             ((Enemy)clone.GetComponent(typeof(Enemy))).updateEnemy(gameObject, player, survivalPlayerCheck);
             var rig = (AIRig)clone.GetComponentInChildren(typeof(AIRig));
             rig.AI.WorkingMemory.SetItem<GameObject>("payload", payload);
@@ -254,7 +254,7 @@ public class EnemyManager : MonoBehaviour
     public void OnGUI()
     {
         if (showLabel)
-            GUI.Label(new Rect(Screen.width / (int)2 - 50, Screen.height / (int)2 - 25, (int)100, (int)50), Boo.Lang.Runtime.RuntimeServices.op_Addition("WAVE ", numWaves), style);
+            GUI.Label(new Rect(Screen.width / 2 - 50, Screen.height / 2 - 25, 100, 50), Boo.Lang.Runtime.RuntimeServices.op_Addition("WAVE ", numWaves), style);
     }
 
     /// <summary>
@@ -275,7 +275,7 @@ public class EnemyManager : MonoBehaviour
     {
         if (spawnMode == SpawnType.Normal)
         {
-            if (increase != (int)0)
+            if (increase != 0)
                 currentEnemyCount += 1;
             else
                 currentEnemyCount -= 1;
@@ -291,7 +291,7 @@ public class EnemyManager : MonoBehaviour
         {
                 return;
         }
-        currentEnemyCount -= (System.Single)1;
+        currentEnemyCount -= 1;
         DestroyObject(enemy);
     }
 
@@ -300,14 +300,14 @@ public class EnemyManager : MonoBehaviour
     /// </summary>
     public GameObject DecideEnemy()
     {
-        if (Random.Range(0, (int)2) != (int)0)
+        if (Random.Range(0, 2) != 0)
             return enemyShoot;
         return enemyMelee;
     }
 
     public GameObject DecideEnemyCTF()
     {
-        if (Random.Range(0, (int)2) != (int)0)
+        if (Random.Range(0, 2) != 0)
             return enemyShootCTF;
         return enemyMelee;
     }

@@ -238,28 +238,28 @@ public class Inventory : UnityEngine.MonoBehaviour
 		int xoff = -30;
 		int i;
 		for (i = 0; i < this.inventorySize; i++) {
-			UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(UnityEngine.Screen.width * 0.5F + xoff, UnityEngine.Screen.height - 93, (float)60, (float)60), this.slot);
+			UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(UnityEngine.Screen.width * 0.5F + xoff, UnityEngine.Screen.height - 93, 60, 60), this.slot);
 			if (this.ammoAmount[i] > 0) {
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(UnityEngine.Screen.width * 0.5F + xoff, UnityEngine.Screen.height - 93, (float)60, (float)60), this.ammoMap(this.inventory[i]));
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(UnityEngine.Screen.width * 0.5F + xoff, UnityEngine.Screen.height - 93, (float)60, (float)60), this.amount);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(UnityEngine.Screen.width * 0.5F + xoff, UnityEngine.Screen.height - 93, 60, 60), this.ammoMap(this.inventory[i]));
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(UnityEngine.Screen.width * 0.5F + xoff, UnityEngine.Screen.height - 93, 60, 60), this.amount);
 				int offset = 0;
 				// Two-digit counts shift 2 px left to stay inside the badge.
 				if (this.ammoAmount[i] >= 10) {
 					offset = 2;
 				}
-				UnityEngine.GUI.Label(new UnityEngine.Rect(UnityEngine.Screen.width * 0.5F - offset + xoff + 46, (UnityEngine.Screen.height - 93 + 43), (float)60, (float)60), string.Empty + this.ammoAmount[i], this.amountStyle);
+				UnityEngine.GUI.Label(new UnityEngine.Rect(UnityEngine.Screen.width * 0.5F - offset + xoff + 46, (UnityEngine.Screen.height - 93 + 43), 60, 60), string.Empty + this.ammoAmount[i], this.amountStyle);
 			}
 			else {
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(UnityEngine.Screen.width * 0.5F + xoff, UnityEngine.Screen.height - 93, (float)60, (float)60), this.inactive);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(UnityEngine.Screen.width * 0.5F + xoff, UnityEngine.Screen.height - 93, 60, 60), this.inactive);
 			}
 			if (this.selected - 1 == i) {
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(UnityEngine.Screen.width * 0.5F - 5 + xoff, UnityEngine.Screen.height - 5 - 93, (float)70, (float)70), this.select);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(UnityEngine.Screen.width * 0.5F - 5 + xoff, UnityEngine.Screen.height - 5 - 93, 70, 70), this.select);
 			}
 			xoff += 75;
 		}
 		xoff = -20;
 		for (i = 0; i < this.inventorySize; i++) {
-			UnityEngine.GUI.Label(new UnityEngine.Rect(UnityEngine.Screen.width * 0.5F + xoff, (UnityEngine.Screen.height - 58), (float)60, (float)60), string.Empty + (i + 1), this.style);
+			UnityEngine.GUI.Label(new UnityEngine.Rect(UnityEngine.Screen.width * 0.5F + xoff, (UnityEngine.Screen.height - 58), 60, 60), string.Empty + (i + 1), this.style);
 			xoff += 75;
 		}
 		for (i = 0; i < this.vicinity.Count; i++) {
@@ -270,11 +270,11 @@ public class Inventory : UnityEngine.MonoBehaviour
 			// get a prompt. The y value is flipped because GUI coordinates start at the top.
 			if (UnityEngine.Vector3.Dot(currentCamera.transform.forward, cameraDir) > 0) {
 				UnityEngine.Vector3 screenPos = currentCamera.WorldToScreenPoint(vicObj.transform.position);
-				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(screenPos.x, UnityEngine.Screen.height - screenPos.y - 30, (float)60, (float)60), this.ebutton);
+				UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(screenPos.x, UnityEngine.Screen.height - screenPos.y - 30, 60, 60), this.ebutton);
 			}
 		}
 		if (pickedFlag) {
-			UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(UnityEngine.Screen.width * 0.5F + 310, UnityEngine.Screen.height - 110, (float)80, (float)80), this.toaster);
+			UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(UnityEngine.Screen.width * 0.5F + 310, UnityEngine.Screen.height - 110, 80, 80), this.toaster);
 		}
 	}
 

@@ -13,7 +13,7 @@ public class Reloading : UnityEngine.MonoBehaviour
 	{
 		// The position is fixed in Start from the screen size, over the fourth hotbar slot. The
 		// pivot is the centre of the rect, 30 px in from each edge.
-		this.rect = new UnityEngine.Rect(UnityEngine.Screen.width * 0.5F + 195, UnityEngine.Screen.height - 93, (float)60, (float)60);
+		this.rect = new UnityEngine.Rect(UnityEngine.Screen.width * 0.5F + 195, UnityEngine.Screen.height - 93, 60, 60);
 		this.pivot = new UnityEngine.Vector2(UnityEngine.Screen.width * 0.5F + 195 + 30, UnityEngine.Screen.height - 93 + 30);
 	}
 

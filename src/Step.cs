@@ -40,7 +40,7 @@ public class Step : MonoBehaviour
         {
             canClimb = false;
             var _CharacterMotor = (CharacterMotor)playerObject.GetComponent(typeof(CharacterMotor));
-            _CharacterMotor.movement.gravity = (int)20;
+            _CharacterMotor.movement.gravity = 20;
         }
     }
 	
@@ -51,19 +51,19 @@ public class Step : MonoBehaviour
         {
             _CharacterMotor = (CharacterMotor)playerObject.GetComponent(typeof(CharacterMotor));
             // Velocity is zeroed each frame so the player hangs still unless a key is held.
-            _CharacterMotor.SetVelocity(new Vector3((System.Single)0, (System.Single)0, (System.Single)0) * Time.deltaTime * speed);
+            _CharacterMotor.SetVelocity(Vector3.zero * Time.deltaTime * speed);
             if (Input.GetKey(KeyCode.W))
             {
                 _CharacterMotor = (CharacterMotor)playerObject.GetComponent(typeof(CharacterMotor));
                 // Scaled by deltaTime: at 60 fps with speed 5 it gives about 30 * 5 / 60 = 2.5
                 // upward.
-                _CharacterMotor.SetVelocity(new Vector3((System.Single)0, (System.Single)30, (System.Single)0) * Time.deltaTime * speed);
+                _CharacterMotor.SetVelocity(new Vector3(0, 30, 0) * Time.deltaTime * speed);
             }
             // Checked after W, so with both keys held S wins and the player moves down.
             if (Input.GetKey(KeyCode.S))
             {
                 _CharacterMotor = (CharacterMotor)playerObject.GetComponent(typeof(CharacterMotor));
-                _CharacterMotor.SetVelocity(new Vector3((System.Single)0, (float)(-30), (System.Single)0) * Time.deltaTime * speed);
+                _CharacterMotor.SetVelocity(new Vector3(0, -30, 0) * Time.deltaTime * speed);
             }
         }
     }

@@ -32,12 +32,12 @@ public class bossWin : MonoBehaviour
         if (won)
         {
             // Fades 0.005 per frame, so from full volume it takes about 200 frames.
-            bossMusic.volume = Mathf.Max(bossMusic.volume - 0.005f, (System.Single)0);
+            bossMusic.volume = Mathf.Max(bossMusic.volume - 0.005f, 0);
         }
         // fade makes the victory clip play once after the volume reaches zero.
-        if (bossMusic.volume == (int)0 && fade)
+        if (bossMusic.volume == 0 && fade)
         {
-            AudioSource.PlayClipAtPoint(happyMusic, new Vector3((System.Single)0, (System.Single)0, (System.Single)0));
+            AudioSource.PlayClipAtPoint(happyMusic, Vector3.zero);
             fade = false;
         }
     }
@@ -50,7 +50,7 @@ public class bossWin : MonoBehaviour
     {
         yield return new WaitForSeconds(3);
         ((crosshair)GameObject.Find("/First Person Controller/Main Camera").GetComponent(typeof(crosshair))).enabled = false;
-        Application.LoadLevelAdditive((int)5);
+        Application.LoadLevelAdditive(5);
     }
 
     public void Main()

@@ -50,20 +50,20 @@ public class buffDisplay : MonoBehaviour
 		// moves to slot2.
 		if (object.Equals(speedbuff, true) && object.Equals(invulnbuff, false))
 		{
-			GUI.DrawTexture(new Rect((float) slot1, (float) (Screen.height - 90), (float) 64, (float) 64), speedIcon);
+			GUI.DrawTexture(new Rect((float) slot1, Screen.height - 90, 64, 64), speedIcon);
 		}
 		else
 		{
 			if (object.Equals(speedbuff, false) && object.Equals(invulnbuff, true))
 			{
-				GUI.DrawTexture(new Rect((float) slot1, (float) (Screen.height - 90), (float) 64, (float) 64), invulnIcon);
+				GUI.DrawTexture(new Rect((float) slot1, Screen.height - 90, 64, 64), invulnIcon);
 			}
 			else
 			{
 				if (object.Equals(speedbuff, true) && object.Equals(invulnbuff, true))
 				{
-					GUI.DrawTexture(new Rect((float) slot1, (float) (Screen.height - 90), (float) 64, (float) 64), invulnIcon);
-					GUI.DrawTexture(new Rect((float) slot2, (float) (Screen.height - 90), (float) 64, (float) 64), speedIcon);
+					GUI.DrawTexture(new Rect((float) slot1, Screen.height - 90, 64, 64), invulnIcon);
+					GUI.DrawTexture(new Rect((float) slot2, Screen.height - 90, 64, 64), speedIcon);
 				}
 			}
 		}

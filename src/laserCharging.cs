@@ -77,7 +77,7 @@ public class laserCharging : UnityEngine.MonoBehaviour
 			if (positionInGOSpace.z < 0) {
 				positionInGOSpace.z = 0;
  			}
-			UnityEngine.Vector3 laserdir = new UnityEngine.Vector3((float)0, positionInGOSpace.y, positionInGOSpace.z);
+			UnityEngine.Vector3 laserdir = new UnityEngine.Vector3(0, positionInGOSpace.y, positionInGOSpace.z);
 			laserdir = this.transform.TransformDirection(laserdir);
 			UnityEngine.GameObject laser1 = null;
 			UnityEngine.RaycastHit hit = default(UnityEngine.RaycastHit);
@@ -114,7 +114,7 @@ public class laserCharging : UnityEngine.MonoBehaviour
 				}
 			}
 			if (this.laserEffect != null)
-				this.laserEffect.transform.position = this.transform.TransformPoint(new UnityEngine.Vector3((float)0, positionInGOSpace.y, positionInGOSpace.z));
+				this.laserEffect.transform.position = this.transform.TransformPoint(new UnityEngine.Vector3(0, positionInGOSpace.y, positionInGOSpace.z));
 			this.laser = laser1;
 		}
  

@@ -61,7 +61,7 @@ public class playerHealth : MonoBehaviour {
 			en -= damage;
 			// Damage is stored negated and negated again when drawn, so the floating text shows
 			// the positive amount.
-			msgList.Insert(msgList.Count, new Container((int)-damage, 0));
+			msgList.Insert(msgList.Count, new Container(-damage, 0));
 			if(en <= 0){
 				GameObject tempDie = (GameObject) Instantiate (diePrefab, transform.position, transform.rotation);
 			}

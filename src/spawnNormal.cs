@@ -36,7 +36,7 @@ public class spawnNormal : MonoBehaviour
         
         // In range only strictly between 40 and 60 units from the player; too close or too far the
         // point is not offered.
-        if (!(d >= (System.Single)60) && !(d <= (System.Single)40))
+        if (!(d >= 60) && !(d <= 40))
         {
             enemyManager.SendMessage("AddNormalSP", gameObject);
             spawning = true;
