@@ -642,9 +642,9 @@ public class BossAI : UnityEngine.MonoBehaviour {
 	/// </summary>
 	public virtual float calculateUndesirableMelee(float pl_far, float pl_medium, float pl_near) {
 		float undesirable;
-		undesirable = new float();
+		undesirable = 0;
 		float desirable;
-		desirable = new float();
+		desirable = 0;
 		if (lastAttack == "melee") {
 			undesirable = 1;
 			desirable = 0;
@@ -677,9 +677,9 @@ public class BossAI : UnityEngine.MonoBehaviour {
 	/// </summary>
 	public virtual float calculateDesirableMelee(float pl_far, float pl_medium, float pl_near) {
 		float undesirable;
-		undesirable = new float();
+		undesirable = 0;
 		float desirable;
-		desirable = new float();
+		desirable = 0;
 		if (lastAttack == "melee") {
 			undesirable = 1;
 			desirable = 0;
@@ -707,9 +707,9 @@ public class BossAI : UnityEngine.MonoBehaviour {
 	/// </summary>
 	public virtual float calculateVeryDesirableMelee(float pl_far, float pl_medium, float pl_near) {
 		float undesirable;
-		undesirable = new float();
+		undesirable = 0;
 		float desirable;
-		desirable = new float();
+		desirable = 0;
 		if (lastAttack == "melee") {
 			undesirable = 1;
 			desirable = 0;
@@ -736,9 +736,9 @@ public class BossAI : UnityEngine.MonoBehaviour {
 	/// </summary>
 	public virtual float calculateUndesirableRam(float pl_far, float pl_medium, float pl_near) {
 		float undesirable;
-		undesirable = new float();
+		undesirable = 0;
 		float desirable;
-		desirable = new float();
+		desirable = 0;
 		if (lastAttack == "ram") {
 			undesirable = 1;
 			desirable = 0;
@@ -768,9 +768,9 @@ public class BossAI : UnityEngine.MonoBehaviour {
 	/// </summary>
 	public virtual float calculateDesirableRam(float pl_far, float pl_medium, float pl_near) {
 		float undesirable;
-		undesirable = new float();
+		undesirable = 0;
 		float desirable;
-		desirable = new float();
+		desirable = 0;
 		if (lastAttack == "ram") {
 			undesirable = 1;
 			desirable = 0;
@@ -798,9 +798,9 @@ public class BossAI : UnityEngine.MonoBehaviour {
 	/// </summary>
 	public virtual float calculateVeryDesirableRam(float pl_far, float pl_medium, float pl_near) {
 		float undesirable;
-		undesirable = new float();
+		undesirable = 0;
 		float desirable;
-		desirable = new float();
+		desirable = 0;
 		if (lastAttack == "ram") {
 			undesirable = 1;
 			desirable = 0;
@@ -826,9 +826,9 @@ public class BossAI : UnityEngine.MonoBehaviour {
 	/// </summary>
 	public virtual float calculateUndesirableMissile(float pl_far, float pl_medium, float pl_near) {
 		float undesirable;
-		undesirable = new float();
+		undesirable = 0;
 		float desirable;
-		desirable = new float();
+		desirable = 0;
 		if (lastAttack == "missile") {
 			undesirable = 1;
 			desirable = 0;
@@ -857,9 +857,9 @@ public class BossAI : UnityEngine.MonoBehaviour {
 	/// </summary>
 	public virtual float calculateDesirableMissile(float pl_far, float pl_medium, float pl_near) {
 		float undesirable;
-		undesirable = new float();
+		undesirable = 0;
 		float desirable;
-		desirable = new float();
+		desirable = 0;
 		if (lastAttack == "missile") {
 			undesirable = 1;
 			desirable = 0;
@@ -889,9 +889,9 @@ public class BossAI : UnityEngine.MonoBehaviour {
 	/// </summary>
 	public virtual float calculateVeryDesirableMissile(float pl_far, float pl_medium, float pl_near) {
 		float undesirable;
-		undesirable = new float();
+		undesirable = 0;
 		float desirable;
-		desirable = new float();
+		desirable = 0;
 		if (lastAttack == "missile") {
 			undesirable = 1;
 			desirable = 0;
@@ -918,9 +918,9 @@ public class BossAI : UnityEngine.MonoBehaviour {
 	/// </summary>
 	public virtual float calculateUndesirableLaser(float pl_far, float pl_medium, float pl_near) {
 		float undesirable;
-		undesirable = new float();
+		undesirable = 0;
 		float desirable;
-		desirable = new float();
+		desirable = 0;
 		if (lastAttack == "laser") {
 			undesirable = 1;
 			desirable = 0;
@@ -950,9 +950,9 @@ public class BossAI : UnityEngine.MonoBehaviour {
 	/// </summary>
 	public virtual float calculateDesirableLaser(float pl_far, float pl_medium, float pl_near) {
 		float undesirable;
-		undesirable = new float();
+		undesirable = 0;
 		float desirable;
-		desirable = new float();
+		desirable = 0;
 		if (lastAttack == "laser") {
 			undesirable = 1;
 			desirable = 0;
@@ -978,9 +978,9 @@ public class BossAI : UnityEngine.MonoBehaviour {
 	/// </summary>
 	public virtual float calculateVeryDesirableLaser(float pl_far, float pl_medium, float pl_near) {
 		float undesirable;
-		undesirable = new float();
+		undesirable = 0;
 		float desirable;
-		desirable = new float();
+		desirable = 0;
 		if (lastAttack == "laser") {
 			undesirable = 1;
 			desirable = 0;

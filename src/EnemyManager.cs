@@ -126,8 +126,8 @@ public class EnemyManager : MonoBehaviour
     /// </summary>
     public void AddNormalSP(GameObject spawnPoint)
     {
-        var dup = new bool();
-        var i = new int();
+        var dup = false;
+        var i = 0;
         for (i = 0; i < normalSP.Count; i++)
         {
             if (normalSP[i] == spawnPoint)
@@ -145,7 +145,7 @@ public class EnemyManager : MonoBehaviour
 
     public void RemoveNormalSP(GameObject spawnPoint)
     {
-        var i = new int();
+        var i = 0;
         for (i = 0; i < normalSP.Count; i++)
         {
             if (normalSP[i] == spawnPoint)
@@ -201,7 +201,7 @@ public class EnemyManager : MonoBehaviour
     /// </summary>
     public void CTFStartSpawn()
     {
-        var i = new int();
+        var i = 0;
         for (i = 0; i < ctfSP.Length; i++)
         {
             var clone = (GameObject)Instantiate(DecideEnemyCTF(), ctfSP[i].position, ctfSP[i].rotation);
@@ -234,7 +234,7 @@ public class EnemyManager : MonoBehaviour
     /// </summary>
     public void CTFEndSpawn()
     {
-        var i = new int();
+        var i = 0;
         for (i = 0; i < ctfENDSP.Length; i++)
         {
             var clone = (GameObject)Instantiate(DecideEnemy(), ctfENDSP[i].position, ctfENDSP[i].rotation);
