@@ -25,10 +25,10 @@ public class prefabCow : MonoBehaviour
 		explosionPos = transform.position;
 		Collider[] colliders = Physics.OverlapSphere (explosionPos, radius);
 		// At startup, pushes every rigidbody within radius outward with an upward modifier of 3.
-		foreach (Collider ua in colliders) 
+		foreach (Collider hit in colliders) 
 		{
-			if (ua.rigidbody)
-				ua.rigidbody.AddExplosionForce (power, explosionPos, radius, 3.0f);
+			if (hit.rigidbody)
+				hit.rigidbody.AddExplosionForce (power, explosionPos, radius, 3.0f);
 		}
 	}
 		

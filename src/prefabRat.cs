@@ -32,11 +32,11 @@ public class prefabRat : MonoBehaviour
 		Vector3 explosionPos;
 		explosionPos = transform.position;
 		Collider[] colliders = Physics.OverlapSphere (explosionPos, radius);
-		foreach (Collider ua in colliders) 
+		foreach (Collider hit in colliders) 
 		{
 		
-			if (ua && ua.rigidbody)
-				ua.rigidbody.AddExplosionForce (power, explosionPos, radius, 3.0f);
+			if (hit && hit.rigidbody)
+				hit.rigidbody.AddExplosionForce (power, explosionPos, radius, 3.0f);
 		}
 		
 		// Forces an odd shot count of at least 3 so one shot goes straight ahead; 4 becomes 5, 2

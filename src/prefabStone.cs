@@ -26,11 +26,11 @@ public class prefabStone : MonoBehaviour
 		Vector3 explosionPos;
 		explosionPos = transform.position;
 		Collider[] colliders = Physics.OverlapSphere (explosionPos, radius);
-		foreach (Collider ua in colliders) 
+		foreach (Collider hit in colliders) 
 		{
 		
-			if (ua && ua.rigidbody)
-				ua.rigidbody.AddExplosionForce (power, explosionPos, radius, 3.0f);
+			if (hit && hit.rigidbody)
+				hit.rigidbody.AddExplosionForce (power, explosionPos, radius, 3.0f);
 		}
 	}
 		
