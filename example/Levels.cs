@@ -1,5 +1,5 @@
-// The example's levels, built in code as shared/JOBS.md lays them out, the way the game's scenes
-// join its scripts; all art is a blank placeholder. The tests build levels here too.
+// The example's levels, built in code the way the game's scenes join its scripts; all art is a
+// blank placeholder. The tests build levels here too.
 using System;
 using UnityEngine;
 using RAIN.Action;

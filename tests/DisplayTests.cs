@@ -1,4 +1,4 @@
-// Jobs 17 and 18: what the displays draw, the cameras, and how the player and the world move.
+// What the displays draw, the cameras, and how the player and the world move.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 11 to 13: enemies, their AI, and the manager's four spawn modes.
+// Enemies, their AI, and the manager's four spawn modes.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

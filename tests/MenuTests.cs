@@ -1,4 +1,4 @@
-// Job 1: the canvas buttons, the intro panels, the pause.
+// The canvas buttons, the intro panels, the pause.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Jobs 2 and 10: the player's health, its death, and the sheep's cotton guard.
+// The player's health, its death, and the sheep's cotton guard.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Jobs 14 to 16: the payload, capture the flag, and the boss.
+// The payload, capture the flag, and the boss.
 using System.Linq;
 using UnityEngine;
 using Xunit;

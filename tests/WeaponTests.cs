@@ -1,4 +1,4 @@
-// Jobs 5 to 9: the launchers and what their bullets do to enemies.
+// The launchers and what their bullets do to enemies.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 19 and 20: the toaster and the workshop's pieces.
+// The toaster and the workshop's pieces.
 using System.Linq;
 using UnityEngine;
 using Xunit;
