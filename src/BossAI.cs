@@ -86,7 +86,7 @@ public class BossAI : UnityEngine.MonoBehaviour {
 
 	public virtual void Start() {
 		bossMusic = UnityEngine.GameObject.Find("/Canvas").GetComponent<UnityEngine.AudioSource>();
-		animator = (UnityEngine.Animator)(object)GetComponentInChildren(typeof(UnityEngine.Animator));
+		animator = (UnityEngine.Animator)GetComponentInChildren(typeof(UnityEngine.Animator));
 		health = maxHealth;
 		laserTime = 0;
 		bossRend = bossModel.GetComponent<UnityEngine.Renderer>();
@@ -379,8 +379,8 @@ public class BossAI : UnityEngine.MonoBehaviour {
 				}
 
 				if (laserTime > 11) {
-					((laserCharging)(object)laser.GetComponent(typeof(laserCharging))).disableLaser();
-					((UnityEngine.Behaviour)(laserCharging)(object)laser.GetComponent(typeof(laserCharging))).enabled = false;
+					((laserCharging)laser.GetComponent(typeof(laserCharging))).disableLaser();
+					((laserCharging)laser.GetComponent(typeof(laserCharging))).enabled = false;
 					laserShootingPlayed = false;
 					isLasering = false;
 					laserTime = 0;
@@ -424,10 +424,10 @@ public class BossAI : UnityEngine.MonoBehaviour {
 
 	public virtual void shootLaser() {
 		if (laserNotInit) {
-			((laserCharging)(object)laser.GetComponent(typeof(laserCharging))).init();
+			((laserCharging)laser.GetComponent(typeof(laserCharging))).init();
 			laserNotInit = false;
 		}
-		((UnityEngine.Behaviour)(laserCharging)(object)laser.GetComponent(typeof(laserCharging))).enabled = true;
+		((laserCharging)laser.GetComponent(typeof(laserCharging))).enabled = true;
 		// move towards player
 		UnityEngine.Vector3 directionToPlayer = player.transform.position - transform.position;
 		// RotateTowards takes its step in radians, so angularSpeed is in radians per second.
@@ -542,7 +542,7 @@ public class BossAI : UnityEngine.MonoBehaviour {
 			// vertical axis by its angle.
 			bullet.transform.RotateAround(R, UnityEngine.Vector3.up, theta);
 			UnityEngine.Vector3 pB2 = bullet.transform.TransformPoint(0, 4, 8);
-			((Missle)(object)bullet.GetComponent(typeof(Missle))).updateTarget(player, pB2);
+			((Missle)bullet.GetComponent(typeof(Missle))).updateTarget(player, pB2);
 		}
 	}
 
@@ -1023,7 +1023,7 @@ public class BossAI : UnityEngine.MonoBehaviour {
 		// Smoke destroyed
 		UnityEngine.Object.Destroy(smoke);
 		// Laser Destroyed
-		((laserCharging)(object)laser.GetComponent(typeof(laserCharging))).cleanUp();
+		((laserCharging)laser.GetComponent(typeof(laserCharging))).cleanUp();
 		// Back burner gone
 		UnityEngine.Object.Destroy(backBurner);
 
